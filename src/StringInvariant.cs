@@ -1,0 +1,17 @@
+/*
+ * Language-independent string pieces used to join messages: the line break, the colon separator
+ * and the space. They never change with the selected language.
+ */
+namespace org.mariuszgromada.math.mxparser {
+    /// <summary>
+    /// Fixed separators shared by all languages.
+    /// </summary>
+    internal sealed class StringInvariant {
+        internal const string NEW_LINE = "\n";
+        internal const string COLON_SPACE = ": ";
+        internal const string SPACE = " ";
+
+        private StringInvariant() {
+        }
+    }
+}
