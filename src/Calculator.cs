@@ -3,7 +3,8 @@
  * per token list), then evaluates the tree: operators by precedence, built-in functions through
  * mathcollection, if/iff lazily, user functions, recursive and dependent arguments as nested
  * expressions under the EvaluationContext, host extensions through calculateHostCallback, and
- * calculus operators by sampling their body sub-tree with the bound variable set. Long flat
+ * calculus operators by sampling their body, a nested expression in which the bound variable is
+ * an argument, through EvaluationContext.calculateSample. Long flat
  * operator chains are built and evaluated without recursion per term.
  */
 using System;
@@ -114,8 +115,6 @@ namespace org.mariuszgromada.math.mxparser {
         private sealed class Parser {
             private readonly List<Token> tokens;
             private int position;
-            /// <summary>Variables of the enclosing calculus operators, innermost last.</summary>
-            private readonly List<KeyValuePair<string, Binding>> scope = new List<KeyValuePair<string, Binding>>();
 
             internal Parser(List<Token> tokens) {
                 this.tokens = tokens;
@@ -237,20 +236,19 @@ namespace org.mariuszgromada.math.mxparser {
                     case CalculusOperator.TYPE_ID:
                         return parseCalculus(token);
                     case Token.NOT_MATCHED:
-                        if (token.looksLike == Token.LOOKS_LIKE_FUNCTION) return new CallNode(token, parseArguments(-1, -1, null, null));
-                        for (int i = scope.Count - 1; i >= 0; i--)
-                            if (scope[i].Key == token.tokenStr) return scope[i].Value;
+                        if (token.looksLike == Token.LOOKS_LIKE_FUNCTION) return new CallNode(token, parseArguments(-1, -1, null));
                         return new NumberNode(double.NaN);
                     default:
-                        if (Expression.isCallHead(token)) return new CallNode(token, parseArguments(-1, -1, null, null));
+                        if (Expression.isCallHead(token)) return new CallNode(token, parseArguments(-1, -1, null));
                         throw new FormatException();
                 }
             }
             /// <summary>
             /// "(a1, a2, ...)" or "()". The argument at variableIndex is the single name token of a
-            /// calculus operator and gives a null entry; the one at bodyIndex sees the variable.
+            /// calculus operator and gives a null entry; the one at bodyIndex is skipped too, its
+            /// text written into body[0].
             /// </summary>
-            private Node[] parseArguments(int variableIndex, int bodyIndex, string name, Binding binding) {
+            private Node[] parseArguments(int variableIndex, int bodyIndex, string[] body) {
                 if (!next().isLeftParenthesis()) throw new FormatException();
                 List<Node> arguments = new List<Node>();
                 if (peek() != null && peek().isRightParenthesis()) {
@@ -262,10 +260,13 @@ namespace org.mariuszgromada.math.mxparser {
                     if (index == variableIndex) {
                         next();
                         arguments.Add(null);
-                    } else if (index == bodyIndex && binding != null) {
-                        scope.Add(new KeyValuePair<string, Binding>(name, binding));
-                        arguments.Add(parseExpression(LOOSEST));
-                        scope.RemoveAt(scope.Count - 1);
+                    } else if (index == bodyIndex) {
+                        int start = position;
+                        parseExpression(LOOSEST);
+                        List<string> text = new List<string>();
+                        for (int i = start; i < position; i++) text.Add(tokens[i].tokenStr);
+                        body[0] = string.Join(" ", text);
+                        arguments.Add(null);
                     } else {
                         arguments.Add(parseExpression(LOOSEST));
                     }
@@ -276,7 +277,7 @@ namespace org.mariuszgromada.math.mxparser {
             }
             /// <summary>
             /// A calculus operator: its variable is the name at the operator's variable position,
-            /// an argument of the expression or a name bound for the body only.
+            /// an argument of the expression or a new argument of the body only.
             /// </summary>
             private Node parseCalculus(Token head) {
                 int id = head.tokenId;
@@ -297,9 +298,9 @@ namespace org.mariuszgromada.math.mxparser {
                     }
                 }
                 if (variable == null) throw new FormatException();
-                Binding binding = variable.tokenTypeId == Argument.TYPE_ID ? null : new Binding();
-                Node[] arguments = parseArguments(variableIndex, bodyIndex, variable.tokenStr, binding);
-                return new CalculusNode(id, arguments, bodyIndex, binding, binding == null ? variable.tokenId : -1);
+                string[] body = new string[1];
+                Node[] arguments = parseArguments(variableIndex, bodyIndex, body);
+                return new CalculusNode(id, arguments, bodyIndex, body[0], variable);
             }
         }
 
@@ -314,14 +315,6 @@ namespace org.mariuszgromada.math.mxparser {
             internal NumberNode(double value) {
                 this.value = value;
             }
-            internal override double eval(Calculator c) { return value; }
-        }
-        /// <summary>
-        /// A calculus variable that is not an argument of the expression; its value is set by the
-        /// operator while it samples the body.
-        /// </summary>
-        private sealed class Binding : Node {
-            internal double value = double.NaN;
             internal override double eval(Calculator c) { return value; }
         }
         /// <summary>
@@ -445,47 +438,58 @@ namespace org.mariuszgromada.math.mxparser {
             }
         }
         /// <summary>
-        /// A calculus operator: its body (arguments[bodyIndex]) is sampled with the variable set,
-        /// either binding or the argument of the expression with index argumentId.
+        /// A calculus operator. Its body is an expression of its own over the calling
+        /// expression's definitions, made at the first evaluation and sampled through
+        /// EvaluationContext.calculateSample with the variable set: the calling expression's
+        /// argument when the variable names one, else a new argument of the body alone.
         /// </summary>
         private sealed class CalculusNode : Node {
             private readonly int id;
             private readonly Node[] arguments;
             private readonly int bodyIndex;
-            private readonly Binding binding;
-            private readonly int argumentId;
-            internal CalculusNode(int id, Node[] arguments, int bodyIndex, Binding binding, int argumentId) {
+            private readonly string bodyText;
+            private readonly Token variable;
+            private Expression body;
+            private Argument argument;
+            internal CalculusNode(int id, Node[] arguments, int bodyIndex, string bodyText, Token variable) {
                 this.id = id;
                 this.arguments = arguments;
                 this.bodyIndex = bodyIndex;
-                this.binding = binding;
-                this.argumentId = argumentId;
+                this.bodyText = bodyText;
+                this.variable = variable;
+            }
+            private void create(Expression parent) {
+                List<Argument> definitions = new List<Argument>(parent.argumentsList);
+                if (variable.tokenTypeId == Argument.TYPE_ID) {
+                    argument = parent.argumentsList[variable.tokenId];
+                } else {
+                    argument = new Argument(variable.tokenStr, double.NaN);
+                    definitions.Add(argument);
+                }
+                body = new Expression(bodyText, definitions, parent.functionsList, parent.constantsList, true, parent.UDFExpression, null);
+                body.disableImpliedMultiplicationMode();
+                body.disableAttemptToFixExpStrMode();
+                if (!parent.checkIfUnicodeBuiltinKeyWordsMode()) body.disableUnicodeBuiltinKeyWordsMode();
             }
             internal override double eval(Calculator c) {
                 RuntimeHelpers.EnsureSufficientExecutionStack();
-                Argument argument = binding == null ? c.expression.argumentsList[argumentId] : null;
+                if (body == null) create(c.expression);
                 int count = arguments.Length;
                 // The point of a derivative or difference given without one: the variable's value.
                 bool atCurrent = id == CalculusOperator.DERN_ID || id == CalculusOperator.FORW_DIFF_ID || id == CalculusOperator.BACKW_DIFF_ID
                     || (id == CalculusOperator.DER_ID || id == CalculusOperator.DER_LEFT_ID || id == CalculusOperator.DER_RIGHT_ID) && count % 2 == 0;
-                double current = !atCurrent ? double.NaN : binding != null ? binding.value : c.argumentValue(argument);
-                Node body = arguments[bodyIndex];
+                double current = atCurrent ? c.argumentValue(argument) : double.NaN;
                 // Everything but the body is evaluated before the variable is set.
                 double[] parameters = new double[count];
                 for (int i = 0; i < count; i++)
-                    if (i != bodyIndex && arguments[i] != null) parameters[i] = arguments[i].eval(c);
-                double savedValue = binding != null ? binding.value : argument.argumentValue;
-                int savedType = binding != null ? 0 : argument.argumentType;
+                    if (arguments[i] != null) parameters[i] = arguments[i].eval(c);
+                double savedValue = argument.argumentValue;
+                int savedType = argument.argumentType;
                 Func<double, double> f = x => {
-                    if (binding != null) {
-                        binding.value = x;
-                    } else {
-                        argument.argumentValue = x;
-                        argument.argumentType = Argument.FREE_ARGUMENT;
-                    }
-                    c.context.consumeWork(1);
-                    checkCancelled();
-                    return body.eval(c);
+                    argument.argumentValue = x;
+                    argument.argumentType = Argument.FREE_ARGUMENT;
+                    body.variadicParameters = c.expression.variadicParameters;
+                    return c.context.calculateSample(body, c.cancelId);
                 };
                 try {
                     switch (id) {
@@ -501,12 +505,8 @@ namespace org.mariuszgromada.math.mxparser {
                         default: return iterate(f, parameters[1], parameters[2], count == 5 ? parameters[4] : 1);
                     }
                 } finally {
-                    if (binding != null) {
-                        binding.value = savedValue;
-                    } else {
-                        argument.argumentValue = savedValue;
-                        argument.argumentType = savedType;
-                    }
+                    argument.argumentValue = savedValue;
+                    argument.argumentType = savedType;
                 }
             }
             /// <summary>

@@ -47,7 +47,7 @@ namespace org.mariuszgromada.math.mxparser {
         private int syntaxStatus = SYNTAX_UNKNOWN;
         private List<Token> initialTokens;
         private List<KeyWord> keyWordsList;
-        private string lexSignature;
+        private (int, bool, int, int, int) lexSignature;
         /// <summary>
         /// Expressions that use the definition owning this expression; they are invalidated with
         /// it. Null for an expression that belongs to no definition.
@@ -169,10 +169,9 @@ namespace org.mariuszgromada.math.mxparser {
         /// The cached tokens (not to be changed), lexed again when anything they depend on changed.
         /// </summary>
         internal List<Token> getInitialTokens() {
-            mXparser.BuiltinTokensConfig config = mXparser.getBuiltinTokensConfig();
-            string signature = config.version + "/" + config.overrideBuiltinTokens + "/" + argumentsList.Count + "/" + functionsList.Count + "/" + constantsList.Count;
+            (int, bool, int, int, int) signature = (mXparser.tokensVersion, mXparser.checkIfsetToOverrideBuiltinTokens(), argumentsList.Count, functionsList.Count, constantsList.Count);
             if (initialTokens == null || signature != lexSignature) {
-                keyWordsList = getKeyWords("", config);
+                keyWordsList = getKeyWords();
                 initialTokens = lex(keyWordsList);
                 lexSignature = signature;
                 syntaxStatus = SYNTAX_UNKNOWN;

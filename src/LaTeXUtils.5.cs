@@ -127,9 +127,10 @@ namespace org.mariuszgromada.math.mxparser {
 				}
 
 				/// <summary>
-				/// Reads header = body. Headers: x, \alpha, \mathit{rate} (argument);
-				/// [\mathrm{c}] (constant); f(x, y), \operatorname{f}\left(x, y\right) (function);
-				/// f(\ldots), \operatorname{f}\left(\ldots\right) (variadic function, also \dots).
+				/// Reads header = body. Headers: x, \alpha, \mathit{rate}, \operatorname{rate}
+				/// (argument); [\mathrm{c}], [c] (constant); f(x, y), \operatorname{f}\left(x,
+				/// y\right) (function); f(\ldots), \operatorname{f}\left(\ldots\right) (variadic
+				/// function, also \dots).
 				/// </summary>
 				internal Declaration declaration() {
 					peek();
@@ -142,10 +143,9 @@ namespace org.mariuszgromada.math.mxparser {
 						need("]");
 						bracketed = true;
 					} else {
-						bool named = take("\\operatorname");
-						name = named ? fontName(true) : declarationName();
+						name = take("\\operatorname") ? fontName(true) : declarationName();
 						if (!validName(name)) throw new Failure(Error.INVALID_SYNTAX, start, position);
-						if (named || callStarts()) {
+						if (callStarts()) {
 							int open = position;
 							bool scalable = take("\\left");
 							need("(");
@@ -280,7 +280,7 @@ namespace org.mariuszgromada.math.mxparser {
 						case "\\lfloor": return fenced(token, "\\rfloor", "floor", false, begin);
 						case "\\lceil": return fenced(token, "\\rceil", "ceil", false, begin);
 					}
-					if (first != '\\') throw failure(Error.INVALID_SYNTAX);
+					if (first != '\\' || token.Length == 1) throw failure(Error.INVALID_SYNTAX);
 					Failure unsupported = failure(Error.UNSUPPORTED_NOTATION);
 					position += token.Length;
 					switch (token) {
@@ -398,10 +398,15 @@ namespace org.mariuszgromada.math.mxparser {
 				}
 
 				/// <summary>
-				/// The inside of [ ]: a \mathrm name or a Greek command.
+				/// The inside of [ ]: a \mathrm name, a Greek command or a plain name ([c]).
 				/// </summary>
 				string bracketName() {
 					string token = peek();
+					int start = position;
+					if (token.Length == 1 && asciiLetter(token[0])) {
+						while (position < limit && namePart(source[position])) position++;
+						return slice(source, start, position);
+					}
 					string letter = greek(token);
 					if (letter != null) {
 						position += token.Length;
