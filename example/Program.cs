@@ -16,6 +16,11 @@ namespace Example {
             MathJSON.Result<Expression> imported = MathJSON.importExpression("[\"Add\",[\"Power\",\"x\",2],1]", x);
             Console.WriteLine("MathJSON import: " + imported.getValue().getExpressionString() + " = " + imported.getValue().calculate());
             Console.WriteLine("MathJSON definition: " + MathJSON.exportDefinition(f));
+            string latex = LaTeX.exportExpression(e);
+            Console.WriteLine("LaTeX export: " + latex);
+            LaTeX.Result<Expression> back = LaTeX.importExpression(latex, x, f);
+            Console.WriteLine("LaTeX import: " + back.getValue().getExpressionString() + " = " + back.getValue().calculate());
+            Console.WriteLine("LaTeX definition: " + LaTeX.importFunction("g(x, y) = x\\cdot y").getValue().functionExpression.getExpressionString());
             StringModel.setLanguageKorean();
             Console.WriteLine("Korean: " + MathJSON.importExpression("[").getError().getMessage());
             StringModel.setLanguageEnglish();

@@ -637,8 +637,8 @@ namespace org.mariuszgromada.math.mxparser {
                         case Operator.DIVIDE_ID: return MathFunctions.divide(a, b);
                         case Operator.POWER_ID: return MathFunctions.power(a, b);
                         case Operator.TETRATION_ID: return MathFunctions.tetration(a, b);
-                        case Operator.MOD_ID: return MathFunctions.remainder(a, b);
-                        case Operator.DIVIDE_QUOTIENT_ID: return MathFunctions.integerDivision(a, b);
+                        case Operator.MOD_ID: return MathFunctions.mod(a, b);
+                        case Operator.DIVIDE_QUOTIENT_ID: return MathFunctions.floor(MathFunctions.divide(a, b));
                         default: return MathFunctions.nanCoalesce(a, b);
                     }
                 case BinaryRelation.TYPE_ID:

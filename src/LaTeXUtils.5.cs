@@ -13,6 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using System.Text.RegularExpressions;
 using org.mariuszgromada.math.mxparser.parsertokens;
 
 namespace org.mariuszgromada.math.mxparser {
@@ -54,6 +55,7 @@ namespace org.mariuszgromada.math.mxparser {
 			/// <summary>
 			/// Spacing commands, skipped like blanks.
 			/// </summary>
+			private static readonly Regex SCIENTIFIC = new Regex("\\G\\s*\\\\times\\s*10\\s*\\^\\s*\\{\\s*([+-]?[0-9]+)\\s*\\}");
 			private static readonly HashSet<string> SPACING = new HashSet<string> {
 				"\\,", "\\:", "\\;", "\\!", "\\ ", "\\quad", "\\qquad" };
 			/// <summary>
@@ -176,7 +178,7 @@ namespace org.mariuszgromada.math.mxparser {
 
 				/// <summary>
 				/// Precedence climbing over the infix operators whose binding is at least
-				/// minBinding; equal bindings associate left. Two operands side by side multiply
+				/// minBinding; equal bindings associate left, but for tetration. Two operands side by side multiply
 				/// (IMPLICIT). COMPACT stops at explicit products and before call commands;
 				/// DIFFERENTIAL stops juxtaposition where a differential starts.
 				/// </summary>
@@ -187,15 +189,30 @@ namespace org.mariuszgromada.math.mxparser {
 							throw failure(Error.RESOURCE_LIMIT);
 						string token = peek();
 						Op op = OPERATORS.get(token);
-						if (op == null) {
+						bool tetration = token.Equals("\\uparrow") && doubled(token);
+						if (tetration) op = new Op("^^", POWER);
+						else if (op == null) {
 							if (!juxtaposed(token, mode)) break;
 							op = IMPLICIT;
 						} else if ((mode & COMPACT) != 0 && op.binding == PRODUCT) break;
 						if (op.binding < minBinding) break;
 						if (op != IMPLICIT) position += token.Length;
-						left = combine(op, left, binary(op.binding + 1, mode));
+						if (tetration) need(token);
+						left = combine(op, left, binary(tetration ? POWER : op.binding + 1, mode));
 					}
 					return left;
+				}
+
+				/// <summary>
+				/// True when token, at the cursor, is followed by itself: \uparrow\uparrow is
+				/// tetration (^^, right-associative at POWER), a single \uparrow is nand.
+				/// </summary>
+				bool doubled(string token) {
+					int saved = position;
+					position += token.Length;
+					bool result = peek().Equals(token);
+					position = saved;
+					return result;
 				}
 
 				/// <summary>
@@ -281,7 +298,6 @@ namespace org.mariuszgromada.math.mxparser {
 						case "\\lceil": return fenced(token, "\\rceil", "ceil", false, begin);
 					}
 					if (first != '\\' || token.Length == 1) throw failure(Error.INVALID_SYNTAX);
-					Failure unsupported = failure(Error.UNSUPPORTED_NOTATION);
 					position += token.Length;
 					switch (token) {
 						case "\\frac": return fraction(begin);
@@ -309,7 +325,7 @@ namespace org.mariuszgromada.math.mxparser {
 					if (HEAD_COMMANDS.Contains(token) || token.Equals("\\Gamma") && callStarts())
 						return application(HEADS.get(token.Substring(1)), begin, mode);
 					string letter = greek(token);
-					if (letter == null) throw unsupported;
+					if (letter == null) throw new Failure(Error.UNSUPPORTED_NOTATION, begin, position);
 					return node(Kind.SYMBOL, letter, ATOM, begin, position);
 				}
 
@@ -329,6 +345,12 @@ namespace org.mariuszgromada.math.mxparser {
 					}
 					if (position == begin) throw failure(Error.INVALID_SYNTAX);
 					string text = slice(source, begin, position);
+					// m\times 10^{e}, the exporter's scientific form, is one literal mEe.
+					Match scientific = SCIENTIFIC.Match(source, position);
+					if (scientific.Success && scientific.Index == position) {
+						position += scientific.Length;
+						return node(Kind.NUMBER, text + "E" + scientific.Groups[1].Value, ATOM, begin, position);
+					}
 					int end = position;
 					argumentSpace();
 					if (whole && startsAt(source, "\\,", position)) {
@@ -466,7 +488,8 @@ namespace org.mariuszgromada.math.mxparser {
 					string previousBar = closingBar;
 					closingBar = null;
 					List<Node> values = new List<Node>();
-					do values.Add(binary(LOGIC, NORMAL)); while (take(","));
+					if (!peek().Equals(scalable ? "\\right" : ")"))
+						do values.Add(binary(LOGIC, NORMAL)); while (take(","));
 					closingBar = previousBar;
 					if (scalable) need("\\right");
 					need(")");
@@ -545,7 +568,7 @@ namespace org.mariuszgromada.math.mxparser {
 						char c = source[position];
 						if (c == '\\') {
 							string command = control(position);
-							string letter = command.Equals("\\_") ? "_" : identifier ? greek(command) : null;
+							string letter = command.Equals("\\_") ? "_" : command.Equals("\\%") ? "%" : identifier ? greek(command) : null;
 							if (letter == null)
 								throw new Failure(Error.INVALID_SYNTAX, position, position + command.Length);
 							text.Append(letter);

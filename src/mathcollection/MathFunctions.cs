@@ -262,17 +262,11 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
 
         /// <summary>
         /// Digits of the integer part of |x| in an integer base >= 2, least significant first; null if invalid.
-        /// Base 1 (unary) gives |x| ones.
         /// </summary>
         private static List<double> digitsOf(double x, double b) {
-            if (double.IsNaN(x) || double.IsInfinity(x) || !isInteger(b) || b < 1) return null;
+            if (double.IsNaN(x) || double.IsInfinity(x) || !isInteger(b) || b < 2) return null;
             double v = Math.Floor(Math.Abs(x));
             List<double> digits = new List<double>();
-            if (b == 1) {
-                if (v > 1e7) return null;
-                for (int i = 0; i < v; i++) digits.Add(1);
-                return digits;
-            }
             do {
                 double r = v % b;
                 digits.Add(r);
@@ -288,6 +282,7 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
         /// Number of digits of the integer part of |x| in integer base b >= 1 (base 1: |x| digits; 0 has 1 digit).
         /// </summary>
         public static double ndig(double x, double b) {
+            if (b == 1) return double.IsFinite(x) ? Math.Max(Math.Floor(Math.Abs(x)), 1) : double.NaN;
             List<double> digits = digitsOf(x, b);
             return digits == null ? double.NaN : Math.Max(digits.Count, 1);
         }
@@ -303,6 +298,11 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
         /// </summary>
         public static double digit(double x, double n, double b) {
             if (!isInteger(n)) return double.NaN;
+            // Unary: |x| ones (a single 0 digit for 0).
+            if (b == 1 && double.IsFinite(x)) {
+                double ones = Math.Floor(Math.Abs(x));
+                return ones == 0 ? (n == 1 || n == 0 ? 0 : double.NaN) : n >= 1 - ones && n <= ones ? 1 : double.NaN;
+            }
             List<double> digits = digitsOf(x, b);
             if (digits == null || digits.Count == 0) return double.NaN;
             int count = digits.Count;

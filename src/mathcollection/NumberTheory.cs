@@ -99,13 +99,16 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
             const int SEGMENT = 1 << 16;
             bool[] segment = new bool[SEGMENT];
             for (long low = root + 1; low <= limit; low += SEGMENT) {
-                if (!MathFunctions.continueWork(SEGMENT)) return double.NaN;
                 long high = Math.Min(low + SEGMENT - 1, limit);
                 Array.Clear(segment);
+                int used = 0;
                 foreach (long p in primes) {
+                    if (p * p > high) break;
+                    used++;
                     for (long j = Math.Max(p * p, (low + p - 1) / p * p); j <= high; j += p) segment[j - low] = true;
                 }
                 for (long j = low; j <= high; j++) if (!segment[j - low]) count++;
+                if (!MathFunctions.continueWork(SEGMENT + used)) return double.NaN;
             }
             return count;
         }
@@ -212,6 +215,8 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
         /// </summary>
         public static double harmonic(double x, double n) {
             if (double.IsNaN(x) || !isNonNegativeInteger(n)) return double.NaN;
+            // For x > 1 the terms past K, with K^(1-x)/(x-1) = 1e-17, are below the double precision of the sum.
+            if (x > 1) n = Math.Min(n, Math.Ceiling(Math.Pow(1e-17 * (x - 1), 1 / (1 - x))));
             double sum = 0;
             // Summed from the smallest terms up for accuracy.
             for (double k = n; k >= 1; k--) {
@@ -235,17 +240,23 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
             for (int i = 1; i <= n; i++) {
                 if (!MathFunctions.continueWork(size)) return double.NaN;
                 for (int j = Math.Min(i, size - 1); j >= 0; j--) row[j] = f(i, j, j > 0 ? row[j - 1] : 0, j < i ? row[j] : 0);
+                // An overflow never comes back to a finite value.
+                if (!double.IsFinite(row[size - 1])) return row[size - 1];
             }
             return row[(int) k];
         }
 
         /// <summary>Signed Stirling number of the first kind s(n, k), integers n, k >= 0 (0 for k > n; NaN for k >= 10^7).</summary>
         public static double stirling1(double n, double k) {
-            return triangle(n, k, (i, j, left, up) => left - (i - 1) * up);
+            if (k == 0 && MathFunctions.isInteger(n)) return n == 0 ? 1 : n > 0 ? 0 : double.NaN;
+            double r = triangle(n, k, (i, j, left, up) => left - (i - 1) * up);
+            // An early overflow carries the sign of its row; s(n, k) has the sign (-1)^(n-k).
+            return double.IsInfinity(r) ? ((n - k) % 2 == 0 ? double.PositiveInfinity : double.NegativeInfinity) : r;
         }
 
         /// <summary>Stirling number of the second kind S(n, k), integers n, k >= 0 (0 for k > n).</summary>
         public static double stirling2(double n, double k) {
+            if ((k == 0 || k == 1) && isNonNegativeInteger(n)) return n == k || (k == 1 && n > 0) ? 1 : 0;
             return triangle(n, k, (i, j, left, up) => left + j * up);
         }
 
@@ -253,7 +264,8 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
         /// Worpitzky number W(n, k) = sum over j = 0..k of (-1)^(j+k) (j+1)^n C(k, j) = k! S(n+1, k+1), integers n, k >= 0.
         /// </summary>
         public static double worpitzky(double n, double k) {
-            return MathFunctions.factorial(k) * stirling2(n + 1, k + 1);
+            double kFactorial = MathFunctions.factorial(k);
+            return double.IsNaN(kFactorial) ? kFactorial : kFactorial * stirling2(n + 1, k + 1);
         }
 
         /// <summary>Eulerian number &lt;n, k>: permutations of n elements with k ascents, integers n, k >= 0.</summary>
@@ -261,6 +273,7 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
             if (!isNonNegativeInteger(n) || !MathFunctions.isInteger(k)) return double.NaN;
             if (n == 0) return k == 0 ? 1 : 0;
             if (k < 0 || k >= n) return 0;
+            if (k == 0) return 1;
             // <i, j> = (j+1) <i-1, j> + (i-j) <i-1, j-1>, from <1, 0> = 1.
             return triangle(n - 1, k, (i, j, left, up) => (j + 1) * up + (i + 1 - j) * left);
         }
