@@ -93,6 +93,14 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
         }
 
         /// <summary>
+        /// Stirling correction lnGamma(x) - ((x - 0.5) ln x - x + ln(2 pi)/2) for x >= 15, by its asymptotic series.
+        /// </summary>
+        private static double stirlingCorrection(double x) {
+            double f = 1 / (x * x);
+            return (1.0 / 12 - f * (1.0 / 360 - f * (1.0 / 1260 - f * (1.0 / 1680 - f / 1188)))) / x;
+        }
+
+        /// <summary>
         /// Sign of Gamma(x): 1 or -1; NaN at 0, -1, -2, ...
         /// </summary>
         public static double sgnGamma(double x) {
@@ -127,7 +135,10 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
             if (double.IsNaN(s) || double.IsNaN(x) || s <= 0 || x < 0 || double.IsInfinity(s)) return null;
             if (x == 0) return new double[] { 0, 1 };
             if (double.IsInfinity(x)) return new double[] { 1, 0 };
-            double prefactor = Math.Exp(-x + s * Math.Log(x) - logGamma(s));
+            // x^s e^-x / Gamma(s); for large s written as s (ln(1+t) - t) with t = (x-s)/s, which avoids
+            // the cancellation of s ln x - x - lnGamma(s).
+            double prefactor = s < 15 ? Math.Exp(-x + s * Math.Log(x) - logGamma(s))
+                : Math.Exp(s * (log1p((x - s) / s) - (x - s) / s) - stirlingCorrection(s)) * Math.Sqrt(s / (2 * Math.PI));
             if (x < s + 1) {
                 // Series: P = prefactor * sum x^n / (s (s+1) ... (s+n)).
                 double term = 1 / s, sum = term;
@@ -191,7 +202,13 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
         /// <summary>Natural logarithm of the Beta function, x > 0, y > 0.</summary>
         public static double logBeta(double x, double y) {
             if (double.IsNaN(x) || double.IsNaN(y) || x <= 0 || y <= 0) return double.NaN;
-            return logGamma(x) + logGamma(y) - logGamma(x + y);
+            double big = Math.Max(x, y), small = Math.Min(x, y);
+            if (big < 15) return logGamma(x) + logGamma(y) - logGamma(x + y);
+            // lnGamma(big) - lnGamma(big + small) from Stirling's formula, free of cancellation.
+            double difference = -(big - 0.5) * log1p(small / big) - small * Math.Log(big + small) + small
+                + stirlingCorrection(big) - stirlingCorrection(big + small);
+            if (small < 15) return logGamma(small) + difference;
+            return 0.5 * Math.Log(2 * Math.PI) + (small - 0.5) * Math.Log(small) - small + stirlingCorrection(small) + difference;
         }
 
         /// <summary>
