@@ -2,9 +2,10 @@
  * Operators, elementary functions and the simple variadic functions the calculator dispatches
  * keywords to: arithmetic, roots, trigonometric and hyperbolic functions with their inverses,
  * logarithms, rounding, interval indicators, digits in a base, continued fractions and list
- * statistics. Every method returns NaN for NaN arguments and for arguments outside its domain and
- * never throws. Trigonometric functions work in radians. Also holds continueWork, the work-budget
- * and cancellation check that the long loops of the whole folder call.
+ * statistics. Every method returns NaN for NaN arguments (except the NaN test and the coalescing
+ * functions) and for arguments outside its domain, and never throws. Trigonometric functions work
+ * in radians. Also holds continueWork, the work-budget and cancellation check that the long loops
+ * of the whole folder call.
  */
 using System;
 using System.Collections.Generic;
@@ -45,12 +46,6 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
             return double.IsFinite(x) && x == Math.Floor(x);
         }
 
-        /// <summary>a + b.</summary>
-        public static double plus(double a, double b) { return a + b; }
-        /// <summary>a - b.</summary>
-        public static double minus(double a, double b) { return a - b; }
-        /// <summary>a * b.</summary>
-        public static double multiply(double a, double b) { return a * b; }
         /// <summary>a / b (IEEE: division by 0 gives an infinity or NaN).</summary>
         public static double divide(double a, double b) { return a / b; }
 
@@ -94,11 +89,7 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
         /// <summary>x / 100.</summary>
         public static double percent(double x) { return x / 100; }
 
-        /// <summary>Integer quotient a / b truncated toward zero.</summary>
-        public static double integerDivision(double a, double b) { return Math.Truncate(a / b); }
 
-        /// <summary>Remainder a - b*trunc(a/b), with the sign of a.</summary>
-        public static double remainder(double a, double b) { return a % b; }
 
         /// <summary>a unless a is NaN, then b.</summary>
         public static double nanCoalesce(double a, double b) { return double.IsNaN(a) ? b : a; }
@@ -199,8 +190,8 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
         public static double floor(double x) { return Math.Floor(x); }
         /// <summary>Smallest integer >= x.</summary>
         public static double ceil(double x) { return Math.Ceiling(x); }
-        /// <summary>Logical negation: 1 for 0, 0 for any other number.</summary>
-        public static double not(double x) { return double.IsNaN(x) ? double.NaN : x == 0 ? 1 : 0; }
+        /// <summary>Logical negation: 1 for 0, 0 for any other number (same as BooleanAlgebra.not).</summary>
+        public static double not(double x) { return BooleanAlgebra.not(x); }
 
         /// <summary>
         /// x rounded to n decimal places (n integer, negative n rounds to tens, hundreds, ...),
