@@ -43,6 +43,7 @@ namespace Expressions.Tests {
             Assert.Equal("INVALID_JSON", MathJSON.importExpression("[\"Add\",1").getError().getCode());
             Assert.Equal("INVALID_ARITY", MathJSON.importExpression("[\"Sin\",1,2]").getError().getCode());
             Assert.Equal("UNSUPPORTED_NODE", MathJSON.importExpression("[\"Quantity\",2,\"'km'\"]").getError().getCode());
+            Assert.Equal("UNRESOLVED_FUNCTION", MathJSON.importExpression("[\"Frobnicate\",1]").getDiagnostics()[0].getCode());
         }
 
         [Fact]

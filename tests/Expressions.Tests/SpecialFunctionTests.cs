@@ -34,6 +34,21 @@ namespace Expressions.Tests {
         }
 
         [Theory]
+        [InlineData("erf(3)", 0.9999779095030014)]
+        [InlineData("erfc(3)*10^5", 2.209049699858544)]
+        [InlineData("erfInv(0.999)", 2.326753765513524)]
+        [InlineData("Gamma(-0.5)", -3.5449077018110318)]
+        [InlineData("GammaRegL(10,5)", 0.0318280573062048)]
+        [InlineData("GammaRegL(2,5)", 0.9595723180054873)]
+        [InlineData("BetaReg(0.9,2,3)", 0.9963)]
+        [InlineData("diGamma(0.1)+diGamma(10)", -10.423754940411076 + 2.251752589066721)]
+        [InlineData("li(0.5)+Ei(-1)", -0.37867104306108795 - 0.21938393439552062)]
+        [InlineData("qNor(1e-10,0,1)", -6.361340902404056)]
+        public void seriesSwitchOverPoints(string text, double value) {
+            Assert.Equal(value, calc(text), 9);
+        }
+
+        [Theory]
         [InlineData("Bell(5)+Luc(5)+Fib(10)", 52 + 11 + 55)]
         [InlineData("harm(4)+Harm(2,3)", 25.0 / 12 + 49.0 / 36)]
         [InlineData("Bern(2,0)+Stirl1(4,2)+Stirl2(4,2)+Euler(4,1)+Worp(3,1)", 1.0 / 6 + 11 + 7 + 11 + 7)]
