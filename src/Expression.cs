@@ -377,7 +377,8 @@ namespace org.mariuszgromada.math.mxparser {
         /// number of arguments.
         /// </summary>
         public bool checkSyntax() {
-            List<Token> tokens = getInitialTokens();
+            // Lexing again, when anything the tokens depend on changed, resets the status.
+            getInitialTokens();
             if (syntaxStatus == SYNTAX_UNKNOWN) syntaxStatus = check(true) ? SYNTAX_OK : SYNTAX_ERROR;
             return syntaxStatus == SYNTAX_OK;
         }

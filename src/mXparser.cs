@@ -88,7 +88,7 @@ namespace org.mariuszgromada.math.mxparser {
         /// </summary>
         public static BuiltinTokensConfig getBuiltinTokensConfig() {
             lock (TOKENS_LOCK) {
-                return new BuiltinTokensConfig(overrideBuiltinTokens, removedBuiltinTokens, modifiedBuiltinTokens, tokensVersion);
+                return new BuiltinTokensConfig(overrideBuiltinTokens, removedBuiltinTokens, modifiedBuiltinTokens);
             }
         }
 
@@ -134,12 +134,10 @@ namespace org.mariuszgromada.math.mxparser {
             public readonly bool overrideBuiltinTokens;
             internal readonly IList<string> removedTokens;
             internal readonly IReadOnlyDictionary<string, string> modifiedTokens;
-            internal readonly int version;
-            internal BuiltinTokensConfig(bool overrideBuiltinTokens, List<string> removed, Dictionary<string, string> modified, int version) {
+            internal BuiltinTokensConfig(bool overrideBuiltinTokens, List<string> removed, Dictionary<string, string> modified) {
                 this.overrideBuiltinTokens = overrideBuiltinTokens;
                 removedTokens = removed.AsReadOnly();
                 modifiedTokens = modified;
-                this.version = version;
             }
             /// <summary>
             /// True when built-in keywords were removed or renamed.
