@@ -53,9 +53,12 @@ namespace org.mariuszgromada.math.mxparser {
 			private static readonly HashSet<string> CALL_COMMANDS = new HashSet<string> {
 				"\\operatorname", "\\log", "\\sum", "\\prod", "\\int" };
 			/// <summary>
-			/// Spacing commands, skipped like blanks.
+			/// "\times 10^{e}" after a number: the exporter's scientific form.
 			/// </summary>
 			private static readonly Regex SCIENTIFIC = new Regex("\\G\\s*\\\\times\\s*10\\s*\\^\\s*\\{\\s*([+-]?[0-9]+)\\s*\\}");
+			/// <summary>
+			/// Spacing commands, skipped like blanks.
+			/// </summary>
 			private static readonly HashSet<string> SPACING = new HashSet<string> {
 				"\\,", "\\:", "\\;", "\\!", "\\ ", "\\quad", "\\qquad" };
 			/// <summary>
