@@ -120,9 +120,6 @@ namespace org.mariuszgromada.math.mxparser {
         internal static bool isValidName(string name) {
             return name != null && NAME.IsMatch(name);
         }
-        internal static bool isValidConstantName(string name) {
-            return name != null && (NAME.IsMatch(name) || BRACKET_NAME.IsMatch(name));
-        }
 
         /// <summary>
         /// The keywords the lexer uses for this expression, in lexing priority order.

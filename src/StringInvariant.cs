@@ -1,6 +1,6 @@
 /*
- * Language-independent string pieces used to join messages: the line break, the colon separator
- * and the space. They never change with the selected language.
+ * Language-independent string pieces used to join messages: the line break and the colon
+ * separator. They never change with the selected language.
  */
 namespace org.mariuszgromada.math.mxparser {
     /// <summary>
@@ -9,7 +9,6 @@ namespace org.mariuszgromada.math.mxparser {
     internal sealed class StringInvariant {
         internal const string NEW_LINE = "\n";
         internal const string COLON_SPACE = ": ";
-        internal const string SPACE = " ";
 
         private StringInvariant() {
         }

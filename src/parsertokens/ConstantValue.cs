@@ -17,8 +17,6 @@ namespace org.mariuszgromada.math.mxparser.parsertokens {
         public const int TYPE_ID = 9;
         public const int PI_ID = 1;
         public const int EULER_ID = 2;
-        /// <summary>Same as EULER_ID: the number e.</summary>
-        public const int E_ID = EULER_ID;
         public const int EULER_MASCHERONI_ID = 3;
         public const int GOLDEN_RATIO_ID = 4;
         public const int PLASTIC_ID = 5;
