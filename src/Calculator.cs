@@ -44,7 +44,10 @@ namespace org.mariuszgromada.math.mxparser {
         internal static double calculate(Expression expression, List<Token> tokens, EvaluationContext context, int cancelId) {
             checkCancelled();
             Node tree = TREES.GetValue(tokens, build);
-            return tree.eval(new Calculator(expression, context, cancelId));
+            double value = tree.eval(new Calculator(expression, context, cancelId));
+            // A cancel that a long built-in loop answered with a quiet NaN is reported here.
+            checkCancelled();
+            return value;
         }
 
         private static void checkCancelled() {
@@ -610,9 +613,10 @@ namespace org.mariuszgromada.math.mxparser {
             double value;
             if (argument.baseValues.TryGetValue(k, out value)) return value;
             long operation = context.getOperationNumber();
-            if (argument.memoOperation != operation) {
+            if (argument.memoOperation != operation || argument.memoContext != context) {
                 argument.memo.Clear();
                 argument.memoOperation = operation;
+                argument.memoContext = context;
             }
             if (argument.memo.TryGetValue(k, out value)) return value;
             double saved = argument.indexArgument.argumentValue;

@@ -14,11 +14,12 @@ namespace org.mariuszgromada.math.mxparser {
         internal readonly Argument indexArgument;
         internal readonly Dictionary<int, double> baseValues = new Dictionary<int, double>();
         /// <summary>
-        /// Values calculated in the operation numbered memoOperation (see
-        /// EvaluationContext.getOperationNumber).
+        /// Values calculated in the operation numbered memoOperation of memoContext (see
+        /// EvaluationContext.getOperationNumber; the numbers start again in every context).
         /// </summary>
         internal readonly Dictionary<int, double> memo = new Dictionary<int, double>();
         internal long memoOperation = -1;
+        internal EvaluationContext memoContext;
         /// <summary>
         /// recursiveExpressionString is the body in the index argument named indexName.
         /// </summary>

@@ -85,6 +85,14 @@ namespace Expressions.Tests {
             fib.addBaseCase(0, 0);
             fib.addBaseCase(1, 1);
             Assert.Equal(832040, calc("fib(30)", fib));
+            Argument q = new Argument("q", 1);
+            RecursiveArgument acc = new RecursiveArgument("acc", "q + acc(k-1)", "k");
+            acc.addDefinitions(q);
+            acc.addBaseCase(0, 0);
+            Expression sum = new Expression("acc(5)", acc, q);
+            Assert.Equal(5, onNewThread(sum.calculate));
+            q.setArgumentValue(2);
+            Assert.Equal(10, onNewThread(sum.calculate));
             Assert.Equal(4, calc("[c]^2", new Constant("[c]", 2)));
             Assert.Equal(37, calc("s(3)+a", new Function("s", new Scale()), new Argument("a", new Source())));
         }
@@ -113,8 +121,16 @@ namespace Expressions.Tests {
             }
         }
 
-        private static string cancelled(Func<Expression, double> run, Action cancel) {
-            Expression e = new Expression("sum(i,1,10^10,i)");
+        private static double onNewThread(Func<double> run) {
+            double result = double.NaN;
+            Thread thread = new Thread(() => result = run());
+            thread.Start();
+            thread.Join();
+            return result;
+        }
+
+        private static string cancelled(Func<Expression, double> run, Action cancel, string text = "sum(i,1,10^10,i)") {
+            Expression e = new Expression(text);
             Task<double> task = Task.Run(() => run(e));
             Thread.Sleep(200);
             cancel();
@@ -127,6 +143,8 @@ namespace Expressions.Tests {
             string finishing = StringModel.getStringResources().CANCEL_REQUEST_FINISHING;
             try {
                 Assert.Equal(finishing, cancelled(e => e.calculate(), mXparser.cancelCurrentCalculation));
+                mXparser.resetCancelCurrentCalculationFlag();
+                Assert.Equal(finishing, cancelled(e => e.calculate(), mXparser.cancelCurrentCalculation, "Harm(1, 100000000000)"));
             } finally {
                 mXparser.resetCancelCurrentCalculationFlag();
             }
