@@ -29,7 +29,7 @@ namespace org.mariuszgromada.math.mxparser {
         private static readonly Regex BRACKET_NAME = new Regex("\\A\\[[a-zA-Z_][a-zA-Z0-9_]*\\]\\z");
         private static readonly Regex DECIMAL = new Regex("\\G(?:[0-9]+(?:\\.[0-9]*)?|\\.[0-9]+)(?:[eE][+-]?[0-9]+)?");
         private static readonly Regex FRACTION = new Regex("\\G[0-9]+_[0-9]+(?:_[0-9]+)?");
-        private static readonly Regex BASE_LITERAL = new Regex("\\G(?:b([1-9][0-9]?)?|o|h)\\.[0-9a-zA-Z]+");
+        private static readonly Regex BASE_LITERAL = new Regex("\\G(?:b1\\.[0-9a-zA-Z]*|(?:b([1-9][0-9]?)?|o|h)\\.[0-9a-zA-Z]+)");
         private static readonly Regex SIGN_RUN = new Regex("(?<![<+-])[+-](?:\\s*[+-])+(?![>/+-])");
 
         private string expressionString;

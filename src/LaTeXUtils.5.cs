@@ -13,7 +13,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
-using System.Text.RegularExpressions;
 using org.mariuszgromada.math.mxparser.parsertokens;
 
 namespace org.mariuszgromada.math.mxparser {
@@ -52,10 +51,6 @@ namespace org.mariuszgromada.math.mxparser {
 			/// </summary>
 			private static readonly HashSet<string> CALL_COMMANDS = new HashSet<string> {
 				"\\operatorname", "\\log", "\\sum", "\\prod", "\\int" };
-			/// <summary>
-			/// "\times 10^{e}" after a number: the exporter's scientific form.
-			/// </summary>
-			private static readonly Regex SCIENTIFIC = new Regex("\\G\\s*\\\\times\\s*10\\s*\\^\\s*\\{\\s*([+-]?[0-9]+)\\s*\\}");
 			/// <summary>
 			/// Spacing commands, skipped like blanks.
 			/// </summary>
@@ -348,12 +343,6 @@ namespace org.mariuszgromada.math.mxparser {
 					}
 					if (position == begin) throw failure(Error.INVALID_SYNTAX);
 					string text = slice(source, begin, position);
-					// m\times 10^{e}, the exporter's scientific form, is one literal mEe.
-					Match scientific = SCIENTIFIC.Match(source, position);
-					if (scientific.Success && scientific.Index == position) {
-						position += scientific.Length;
-						return node(Kind.NUMBER, text + "E" + scientific.Groups[1].Value, ATOM, begin, position);
-					}
 					int end = position;
 					argumentSpace();
 					if (whole && startsAt(source, "\\,", position)) {

@@ -30,7 +30,7 @@ namespace Expressions.Tests {
         [InlineData("log(2,8)+log2(x)+log10(x)+ln(x)+exp(x)+floor(x)+ceil(x)")]
         [InlineData("asin(x)+sech(x)+asinh(x)+erf(x)+Gamma(4)+GammaU(2,1)+ctan(x)+arcsec(2)")]
         [InlineData("((x<1)&(2>1))+(~(x<1)|(1>2))+(x@&3)+@~5+(3<>2)")]
-        [InlineData("h.FF+b.101+1.5e-3*2+7.7e300/1E+300+[km]+[m/s]+[gall]+[%]")]
+        [InlineData("h.FF+b.101+b1.+1.5e-3*2+7.7e300/1E+300+8/2E1+[km]+[m/s]+[gall]+[%]")]
         [InlineData("pi+e+[gam]+[true]+2x+2*pi+x*(-x)+f(x,2)+ConFrac(1,2,3)+add(1,2)+mean(1,2,3)")]
         [InlineData("min(x,3)+gcd(12,18)+avg(i,1,4,i)+solve(t^2-2,t,0,2)+del(x^2,x)+√x+∛x+∜x")]
         public void exportThenImportKeepsTheValue(string text) {
@@ -55,6 +55,7 @@ namespace Expressions.Tests {
         [InlineData("\\sum_{i=1}^{3} i+1", "sum(i,1,3,i)+1", 7)]
         [InlineData("\\int_{0}^{1} t\\,\\mathrm{d}t+\\frac{d}{dx}(x^{2})", "int(t,t,0,1)+der(x^2,x)", 0.5 + 1.4)]
         [InlineData("\\begin{cases} 1 & x<0 \\\\ 2 & \\text{otherwise} \\end{cases}", "if(x<0,1,2)", 2)]
+        [InlineData("8/2\\times 10^{1}+2\\times 10^{1}!", "8/2*10^1+2*(10^1)!", 40 + 7257600)]
         [InlineData("1\\,\\frac{3}{4}\\cdot(\\mathrm{FF})_{16}+3!+50\\%-\\neg 0", "1_3_4*b16.FF+3!+50%-(~0)", 446.25 + 6 + 0.5 - 1)]
         public void importExpressionReadsEachConstruct(string latex, string text, double value) {
             Expression e = LaTeX.importExpression(latex, X, new Argument("y", 2)).getValue();

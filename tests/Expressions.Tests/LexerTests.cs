@@ -58,6 +58,7 @@ namespace Expressions.Tests {
         [InlineData("h.FF", 255)]
         [InlineData("b3.12", 5)]
         [InlineData("b1.111", 3)]
+        [InlineData("b1.", 0)]
         public void numberLiterals(string literal, double value) {
             List<Token> list = new Expression(literal).getCopyOfInitialTokens();
             Assert.Single(list);
