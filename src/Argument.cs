@@ -11,20 +11,20 @@ namespace org.mariuszgromada.math.mxparser {
     /// </summary>
     public class Argument : PrimitiveElement {
         public const int TYPE_ID = 101;
-        public const int FREE_ARGUMENT = 1;
-        public const int DEPENDENT_ARGUMENT = 2;
-        public const int RECURSIVE_ARGUMENT = 3;
-        public const int BODY_RUNTIME = 1;
-        public const int BODY_EXTENDED = 2;
+        internal const int FREE_ARGUMENT = 1;
+        internal const int DEPENDENT_ARGUMENT = 2;
+        internal const int RECURSIVE_ARGUMENT = 3;
+        internal const int BODY_RUNTIME = 1;
+        internal const int BODY_EXTENDED = 2;
         private readonly string argumentName;
-        public int argumentType;
+        internal int argumentType;
         private readonly int argumentBodyType = BODY_RUNTIME;
-        public double argumentValue;
-        public Expression argumentExpression;
+        internal double argumentValue;
+        internal Expression argumentExpression;
         /// <summary>
         /// True when the name is valid, so the argument can be used.
         /// </summary>
-        public bool syntaxStatusDefinition;
+        internal bool syntaxStatusDefinition;
         internal readonly ArgumentExtension argumentExtension;
 
         /// <summary>
@@ -56,22 +56,13 @@ namespace org.mariuszgromada.math.mxparser {
             argumentExpression.relatedExpressionsList = new System.Collections.Generic.List<Expression>();
         }
         public string getArgumentName() { return argumentName; }
-        public int getArgumentBodyType() { return argumentBodyType; }
+        internal int getArgumentBodyType() { return argumentBodyType; }
         /// <summary>
         /// Makes the argument free with the given value.
         /// </summary>
         public void setArgumentValue(double argumentValue) {
             if (argumentType == DEPENDENT_ARGUMENT) argumentType = FREE_ARGUMENT;
             this.argumentValue = argumentValue;
-        }
-        /// <summary>
-        /// The value: the free value, the extension's value, or the dependent expression
-        /// calculated within the limits of EvaluationContext.
-        /// </summary>
-        public double getArgumentValue() {
-            if (argumentBodyType == BODY_EXTENDED) return EvaluationContext.calculateNumerical(argumentExpression, () => EvaluationContext.calculateHostCallback(argumentExtension.getArgumentValue));
-            if (argumentType == FREE_ARGUMENT) return argumentValue;
-            return argumentExpression.calculate();
         }
         public void addDefinitions(params PrimitiveElement[] elements) {
             argumentExpression.addDefinitions(elements);

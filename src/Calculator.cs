@@ -4,8 +4,8 @@
  * mathcollection, if/iff lazily, user functions, recursive and dependent arguments as nested
  * expressions under the EvaluationContext, host extensions through calculateHostCallback, and
  * calculus operators by sampling their body, a nested expression in which the bound variable is
- * an argument, through EvaluationContext.calculateSample. Long flat
- * operator chains are built and evaluated without recursion per term.
+ * an argument, through EvaluationContext.calculateSample. Long flat operator chains are built and
+ * evaluated without recursion per term.
  */
 using System;
 using System.Collections.Generic;
@@ -554,7 +554,6 @@ namespace org.mariuszgromada.math.mxparser {
             if (argument.getArgumentBodyType() == Argument.BODY_EXTENDED)
                 return EvaluationContext.calculateHostCallback(argument.argumentExtension.getArgumentValue);
             if (argument.argumentType != Argument.DEPENDENT_ARGUMENT) return argument.argumentValue;
-            checkCancelled();
             return argument.argumentExpression.calculateCoreWithCancel(null, cancelId, false, context);
         }
 
@@ -643,7 +642,7 @@ namespace org.mariuszgromada.math.mxparser {
                         case Operator.TETRATION_ID: return MathFunctions.tetration(a, b);
                         case Operator.MOD_ID: return MathFunctions.mod(a, b);
                         case Operator.DIVIDE_QUOTIENT_ID: return MathFunctions.floor(MathFunctions.divide(a, b));
-                        default: return MathFunctions.nanCoalesce(a, b);
+                        default: return double.NaN;
                     }
                 case BinaryRelation.TYPE_ID:
                     switch (id) {
@@ -727,7 +726,7 @@ namespace org.mariuszgromada.math.mxparser {
                 case Function1Arg.SGN_ID: return MathFunctions.sgn(x);
                 case Function1Arg.FLOOR_ID: return MathFunctions.floor(x);
                 case Function1Arg.CEIL_ID: return MathFunctions.ceil(x);
-                case Function1Arg.NOT_ID: return MathFunctions.not(x);
+                case Function1Arg.NOT_ID: return BooleanAlgebra.not(x);
                 case Function1Arg.ARSINH_ID: return MathFunctions.asinh(x);
                 case Function1Arg.ARCOSH_ID: return MathFunctions.acosh(x);
                 case Function1Arg.ARTANH_ID: return MathFunctions.atanh(x);

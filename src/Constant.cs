@@ -1,8 +1,7 @@
 /*
- * A user constant: a name, plain ("c") or in brackets ("[c]"), and a fixed value. Expressions that
- * use it may register as related expressions.
+ * A user constant: a name, plain ("c") or in brackets ("[c]"), and a fixed value. It never
+ * changes, so it keeps no related expressions.
  */
-using System.Collections.Generic;
 
 namespace org.mariuszgromada.math.mxparser {
     /// <summary>
@@ -13,18 +12,18 @@ namespace org.mariuszgromada.math.mxparser {
         public const int TYPE_ID = 104;
         private readonly string constantName;
         private readonly double constantValue;
-        internal readonly List<Expression> relatedExpressionsList = new List<Expression>();
         public Constant(string constantName, double constantValue) {
             this.constantName = constantName;
             this.constantValue = constantValue;
         }
         public string getConstantName() { return constantName; }
         public double getConstantValue() { return constantValue; }
+        /// <summary>
+        /// Nothing to notify: the value is fixed.
+        /// </summary>
         public void addRelatedExpression(Expression expression) {
-            if (expression != null && !relatedExpressionsList.Contains(expression)) relatedExpressionsList.Add(expression);
         }
         public void removeRelatedExpression(Expression expression) {
-            relatedExpressionsList.Remove(expression);
         }
     }
 }

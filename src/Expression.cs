@@ -229,15 +229,15 @@ namespace org.mariuszgromada.math.mxparser {
                     }
                 Token token;
                 if (symbol != null && (symbol.wordString.Length > nameLength || !names.ContainsKey(text.Substring(position, nameLength)))) {
-                    token = new Token(symbol.wordString, symbol.wordId, symbol.wordTypeId, 0);
+                    token = new Token(symbol.wordString, symbol.wordId, symbol.wordTypeId);
                 } else if (nameLength > 0) {
                     string name = text.Substring(position, nameLength);
                     KeyWord keyWord;
-                    token = names.TryGetValue(name, out keyWord) ? new Token(name, keyWord.wordId, keyWord.wordTypeId, 0) : new Token(name, Token.NOT_MATCHED, Token.NOT_MATCHED, 0);
+                    token = names.TryGetValue(name, out keyWord) ? new Token(name, keyWord.wordId, keyWord.wordTypeId) : new Token(name, Token.NOT_MATCHED, Token.NOT_MATCHED);
                 } else {
                     int close = c == '[' ? text.IndexOf(']', position) : -1;
                     string unknown = close > 0 && BRACKET_NAME.IsMatch(text.Substring(position, close - position + 1)) ? text.Substring(position, close - position + 1) : text.Substring(position, 1);
-                    token = new Token(unknown, Token.NOT_MATCHED, Token.NOT_MATCHED, 0);
+                    token = new Token(unknown, Token.NOT_MATCHED, Token.NOT_MATCHED);
                 }
                 position += token.tokenStr.Length;
                 if (token.tokenTypeId == Token.NOT_MATCHED) {
@@ -250,7 +250,7 @@ namespace org.mariuszgromada.math.mxparser {
             if (impliedMultiplicationMode) {
                 for (int i = tokens.Count - 1; i > 0; i--)
                     if (endsOperand(tokens[i - 1]) && startsOperand(tokens[i]))
-                        tokens.Insert(i, new Token("*", Operator.MULTIPLY_ID, Operator.TYPE_ID, 0));
+                        tokens.Insert(i, new Token("*", Operator.MULTIPLY_ID, Operator.TYPE_ID));
             }
             setLevels(tokens);
             return tokens;
@@ -275,7 +275,7 @@ namespace org.mariuszgromada.math.mxparser {
             return length == 0 ? 0 : start + length - position;
         }
         private static Token numberToken(string literal) {
-            Token token = new Token(literal, ParserSymbol.NUMBER_TYPE_ID, ParserSymbol.NUMBER_TYPE_ID, 0);
+            Token token = new Token(literal, ParserSymbol.NUMBER_TYPE_ID, ParserSymbol.NUMBER_TYPE_ID);
             bool negative = literal[0] == '-';
             string unsigned = literal[0] == '-' || literal[0] == '+' ? literal.Substring(1) : literal;
             double value;

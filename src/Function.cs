@@ -13,8 +13,8 @@ namespace org.mariuszgromada.math.mxparser {
     /// </summary>
     public class Function : PrimitiveElement {
         public const int TYPE_ID = 103;
-        public const int BODY_RUNTIME = 1;
-        public const int BODY_EXTENDED = 2;
+        internal const int BODY_RUNTIME = 1;
+        internal const int BODY_EXTENDED = 2;
         /// <summary>
         /// "name(p1, p2, ...) = body" or "name(...) = body".
         /// </summary>
@@ -72,7 +72,7 @@ namespace org.mariuszgromada.math.mxparser {
             functionExpression.functionsList.Add(this);
         }
         public string getFunctionName() { return functionName; }
-        public int getFunctionBodyType() { return functionBodyType; }
+        internal int getFunctionBodyType() { return functionBodyType; }
         /// <summary>
         /// The number of parameters; -1 for a variadic function.
         /// </summary>

@@ -5,7 +5,7 @@
  * statistics. Every method returns NaN for NaN arguments (except the NaN test and the coalescing
  * functions) and for arguments outside its domain, and never throws. Trigonometric functions work
  * in radians. Also holds continueWork, the work-budget and cancellation check that the long loops
- * of the whole folder call.
+ * of MathFunctions, NumberTheory and SpecialFunctions call.
  */
 using System;
 using System.Collections.Generic;
@@ -88,11 +88,6 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
 
         /// <summary>x / 100.</summary>
         public static double percent(double x) { return x / 100; }
-
-
-
-        /// <summary>a unless a is NaN, then b.</summary>
-        public static double nanCoalesce(double a, double b) { return double.IsNaN(a) ? b : a; }
 
         /// <summary>
         /// n-th root of x (n != 0); an odd integer n gives the negative real root of a negative x,
@@ -190,8 +185,6 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
         public static double floor(double x) { return Math.Floor(x); }
         /// <summary>Smallest integer >= x.</summary>
         public static double ceil(double x) { return Math.Ceiling(x); }
-        /// <summary>Logical negation: 1 for 0, 0 for any other number (same as BooleanAlgebra.not).</summary>
-        public static double not(double x) { return BooleanAlgebra.not(x); }
 
         /// <summary>
         /// x rounded to n decimal places (n integer, negative n rounds to tens, hundreds, ...),
@@ -275,7 +268,7 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
         public static double ndig(double x, double b) {
             if (b == 1) return double.IsFinite(x) ? Math.Max(Math.Floor(Math.Abs(x)), 1) : double.NaN;
             List<double> digits = digitsOf(x, b);
-            return digits == null ? double.NaN : Math.Max(digits.Count, 1);
+            return digits == null ? double.NaN : digits.Count;
         }
 
         /// <summary>
@@ -295,7 +288,7 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
                 return ones == 0 ? (n == 1 || n == 0 ? 0 : double.NaN) : n >= 1 - ones && n <= ones ? 1 : double.NaN;
             }
             List<double> digits = digitsOf(x, b);
-            if (digits == null || digits.Count == 0) return double.NaN;
+            if (digits == null) return double.NaN;
             int count = digits.Count;
             double index = n >= 1 ? count - n : -n;
             return index < 0 || index >= count ? double.NaN : digits[(int) index];

@@ -4,8 +4,8 @@
  * numbers, Stirling, Worpitzky and Eulerian numbers, the Kronecker delta, binomial coefficients,
  * permutations, and the Bernoulli and Euler polynomials, which are evaluated in exact rational
  * arithmetic (the double argument is itself an exact binary fraction) and rounded once. Integer
- * arguments must be whole numbers, otherwise the result is NaN. Long loops draw on the work
- * budget and poll cancellation.
+ * arguments must be whole numbers, otherwise the result is NaN (isPrime gives 0). Long loops draw
+ * on the work budget and poll cancellation.
  */
 using System;
 using System.Collections.Generic;

@@ -17,7 +17,7 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
     public static class ProbabilityDistributions {
 
         /// <summary>Bound of the random integers: rndInteger lies in [-RANDOM_BOUND, RANDOM_BOUND].</summary>
-        public const long RANDOM_BOUND = 100000000;
+        private const long RANDOM_BOUND = 100000000;
 
         private static bool isNaN(double a, double b, double c) {
             return double.IsNaN(a) || double.IsNaN(b) || double.IsNaN(c);

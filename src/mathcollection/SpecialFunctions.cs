@@ -4,7 +4,7 @@
  * continued fraction), Beta and the incomplete Beta (Lentz continued fraction), the Lambert W
  * function (Halley iteration), the error function and its inverses (Halley iteration), the
  * exponential integral Ei and the logarithmic integrals li and Li. Invalid input gives NaN.
- * Iterations are capped and poll the work budget and cancellation.
+ * Iterations are capped; the long series and recurrences poll the work budget and cancellation.
  */
 using System;
 
@@ -38,23 +38,6 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
         }
 
         /// <summary>
-        /// sin(pi x), exact at integers and accurate for large |x|.
-        /// </summary>
-        internal static double sinPi(double x) {
-            double r = x - 2 * Math.Round(x / 2);
-            if (r == 0 || Math.Abs(r) == 1) return 0;
-            return Math.Sin(Math.PI * r);
-        }
-
-        /// <summary>
-        /// cos(pi x)/sin(pi x), with the argument reduced first.
-        /// </summary>
-        private static double cotPi(double x) {
-            double r = x - Math.Round(x);
-            return Math.Abs(r) == 0.5 ? 0 : 1 / Math.Tan(Math.PI * r);
-        }
-
-        /// <summary>
         /// Lanczos sum of the shifted argument z = x - 1, x >= 0.5.
         /// </summary>
         private static double lanczosSum(double z) {
@@ -70,7 +53,7 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
             if (double.IsNaN(x) || x == double.NegativeInfinity) return double.NaN;
             if (MathFunctions.isInteger(x)) return x <= 0 ? double.NaN : MathFunctions.factorial(x - 1);
             if (x > 171.7) return double.PositiveInfinity;
-            if (x < 0.5) return Math.PI / (sinPi(x) * gamma(1 - x));
+            if (x < 0.5) return Math.PI / (double.SinPi(x) * gamma(1 - x));
             double z = x - 1, t = z + LANCZOS_G + 0.5;
             // t^(z+0.5) is split in two halves so it does not overflow before e^-t scales it down.
             double half = Math.Pow(t, (z + 0.5) / 2);
@@ -87,7 +70,7 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
                 if (x <= 0) return double.NaN;
                 if (x <= 171) return Math.Log(MathFunctions.factorial(x - 1));
             }
-            if (x < 0.5) return Math.Log(Math.PI / Math.Abs(sinPi(x))) - logGamma(1 - x);
+            if (x < 0.5) return Math.Log(Math.PI / Math.Abs(double.SinPi(x))) - logGamma(1 - x);
             double z = x - 1, t = z + LANCZOS_G + 0.5;
             return 0.5 * Math.Log(2 * Math.PI) + (z + 0.5) * Math.Log(t) - t + Math.Log(lanczosSum(z));
         }
@@ -115,7 +98,7 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
         public static double diGamma(double x) {
             if (double.IsNaN(x) || (MathFunctions.isInteger(x) && x <= 0) || x == double.NegativeInfinity) return double.NaN;
             if (x == double.PositiveInfinity) return x;
-            if (x < 0) return diGamma(1 - x) - Math.PI * cotPi(x);
+            if (x < 0) return diGamma(1 - x) - Math.PI / double.TanPi(x);
             double r = 0;
             while (x < 10) {
                 r -= 1 / x;
@@ -356,7 +339,7 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
             if (x == 0) return double.NegativeInfinity;
             if (x == double.NegativeInfinity) return 0;
             if (x > 710) return double.PositiveInfinity;
-            if (x < 0 && x < -1) {
+            if (x < -1) {
                 // Ei(x) = -E1(-x); continued fraction of E1 (modified Lentz).
                 double t = -x, b = t + 1, c = 1 / TINY, d = 1 / b, h = d;
                 for (int i = 1; i < MAX_ITERATIONS; i++) {

@@ -22,12 +22,10 @@ namespace org.mariuszgromada.math.mxparser.parsertokens {
         public double tokenValue = double.NaN;
         public string looksLike = "";
 
-        internal Token() { }
-        internal Token(string tokenStr, int tokenId, int tokenTypeId, int tokenLevel) {
+        internal Token(string tokenStr, int tokenId, int tokenTypeId) {
             this.tokenStr = tokenStr;
             this.tokenId = tokenId;
             this.tokenTypeId = tokenTypeId;
-            this.tokenLevel = tokenLevel;
         }
         internal Token clone() {
             return (Token) MemberwiseClone();

@@ -73,7 +73,7 @@ namespace Expressions.Tests {
         public void userDefinitionsCalculate() {
             Argument x = new Argument("x", 3);
             Argument y = new Argument("y", "2*x", x);
-            Assert.Equal(6, y.getArgumentValue());
+            Assert.Equal(6, calc("y", y));
             Assert.Equal(7, calc("y+1", y));
             x.setArgumentValue(4);
             Assert.Equal(8, calc("y", y));

@@ -70,9 +70,9 @@ namespace Expressions.Tests {
             Function g = LaTeX.importFunction("g(\\ldots) = \\operatorname{par}\\left(1\\right)+[\\mathrm{npar}]").getValue();
             Assert.Equal(8, new Expression("g(5,6,7)", g).calculate());
             Argument y = LaTeX.importArgument("y = 3x+1", new Argument("x", 2)).getValue();
-            Assert.Equal(7, y.getArgumentValue());
+            Assert.Equal(7, new Expression("y", y).calculate());
             Argument z = LaTeX.importArgument("z = \\operatorname{bitNot}(5)").getValue();
-            Assert.Equal(-6, z.getArgumentValue());
+            Assert.Equal(-6, new Expression("z", z).calculate());
             Constant c = LaTeX.importConstant("[\\mathrm{c}] = 2").getValue();
             Assert.Equal(6, new Expression("[c]*3", c).calculate());
             Assert.IsType<Function>(LaTeX.importDefinition("h(t) = \\sin t").getValue());
