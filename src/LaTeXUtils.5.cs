@@ -646,8 +646,31 @@ namespace org.mariuszgromada.math.mxparser {
 					return new Node(kind, text, binding, start, end, children);
 				}
 
+				/// <summary>
+				/// A binary node; a product of a number and 10 to a whole power, the exporter's
+				/// scientific form m\times 10^{e}, is the literal mEe with the same value.
+				/// </summary>
 				Node combine(Op op, Node left, Node right) {
+					string exponent = op.text.Equals("*") && left.kind == Kind.NUMBER ? scientificExponent(right) : null;
+					if (exponent != null) return node(Kind.NUMBER, left.text + "E" + exponent, ATOM, left.start, right.end);
 					return new Node(Kind.BINARY, op.text, op.binding, left.start, right.end, left, right);
+				}
+
+				/// <summary>
+				/// The signed whole exponent e of a node 10^e, or null for any other node.
+				/// </summary>
+				static string scientificExponent(Node power) {
+					if (power.kind != Kind.BINARY || !power.text.Equals("^") || power.children[0].kind != Kind.NUMBER
+						|| !power.children[0].text.Equals("10")) return null;
+					Node exponent = power.children[1];
+					string sign = "";
+					if (exponent.kind == Kind.PREFIX && (exponent.text.Equals("-") || exponent.text.Equals("+"))) {
+						sign = exponent.text;
+						exponent = exponent.children[0];
+					}
+					if (exponent.kind != Kind.NUMBER) return null;
+					foreach (char c in exponent.text) if (!digit(c)) return null;
+					return sign + exponent.text;
 				}
 
 				Node call(string name, int begin, params Node[] args) {

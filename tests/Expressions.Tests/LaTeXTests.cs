@@ -75,6 +75,7 @@ namespace Expressions.Tests {
             Assert.Equal(-6, new Expression("z", z).calculate());
             Constant c = LaTeX.importConstant("[\\mathrm{c}] = 2").getValue();
             Assert.Equal(6, new Expression("[c]*3", c).calculate());
+            Assert.Equal(0.0015, LaTeX.importConstant("[d] = 1.5\\times 10^{-3}").getValue().getConstantValue());
             Assert.IsType<Function>(LaTeX.importDefinition("h(t) = \\sin t").getValue());
             Assert.Equal("INVALID_SYNTAX", LaTeX.importConstant("x = 2").getError().getCode());
         }
