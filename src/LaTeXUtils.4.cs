@@ -91,7 +91,7 @@ namespace org.mariuszgromada.math.mxparser {
 
         /// <summary>
         /// Null for tokens without a rule: user-defined names and unknown names (types -1 and
-        /// 101-104), whose ids index lists and must never be looked up.
+        /// 101-104), whose ids index lists and must never get a rule.
         /// </summary>
         private static Rule rule(Token t) {
             return RULES.get(key(t.tokenTypeId, t.tokenId));
@@ -489,7 +489,7 @@ namespace org.mariuszgromada.math.mxparser {
                         }
                         break;
                     case Style.RANGE:
-                        written = (count == 4 || count == 5 && literalValue(a[4]) != null && literalValue(a[4]).isOne()) && boundName(a[0]);
+                        written = (count == 4 || count == 5 && literalValue(a[4])?.isOne() == true) && boundName(a[0]);
                         if (written) {
                             parts.Add(r.text + "_{" + name(a[0].token.tokenStr, false, a[0].index) + "=");
                             parts.Add(visit(a[1]));

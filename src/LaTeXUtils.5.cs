@@ -162,8 +162,8 @@ namespace org.mariuszgromada.math.mxparser {
 					int headerEnd = position;
 					need("=");
 					Node body = formula();
-					// Slip (latex.md §4.1): literal() (L2:508) takes any binding-50 prefix over a
-					// number for a signed number, and namedCall's @~ has binding 50 too. Its number
+					// Slip: LaTeXUtils.2.cs literal() takes any binding-50 prefix over a number for a
+					// signed number, and namedCall's @~ has binding 50 too. Its number
 					// is re-kinded UPRIGHT, which emits the same text, so x = \operatorname{bitNot}(5)
 					// becomes an Argument over "@~5" instead of a misread literal.
 					if (body.kind == Kind.PREFIX && body.text.Equals("@~") && body.children[0].kind == Kind.NUMBER) {

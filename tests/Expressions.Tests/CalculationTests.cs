@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Expressions.Tests {
     public class CalculationTests {
-        private static double calc(string text, params PrimitiveElement[] definitions) {
+        internal static double calc(string text, params PrimitiveElement[] definitions) {
             return new Expression(text, definitions).calculate();
         }
         private static string error(string text, params PrimitiveElement[] definitions) {

@@ -82,7 +82,8 @@ namespace Expressions.Tests {
             Assert.True(e.checkSyntax(), e.getErrorMessage());
             e.disableUnicodeBuiltinKeyWordsMode();
             Assert.Equal(-1, e.getCopyOfInitialTokens()[0].tokenTypeId);
-            Assert.Equal(Operator.SQUARE_ROOT_ID, e.getCopyOfInitialTokens().Count > 0 ? new Expression("√4").getCopyOfInitialTokens()[0].tokenId : 0);
+            e.setExpressionString("√4");
+            Assert.Equal(Operator.SQUARE_ROOT_ID, e.getCopyOfInitialTokens()[0].tokenId);
         }
 
         [Fact]
@@ -159,7 +160,7 @@ namespace Expressions.Tests {
         [Fact]
         public void definitionsJoinRelatedExpressions() {
             Function f = new Function("f", "x+1", "x");
-            Assert.Equal(Function.TYPE_ID, f.functionExpression.getCopyOfInitialTokens().Count > 0 ? new Expression("f(1)", f).getCopyOfInitialTokens()[0].tokenTypeId : 0);
+            Assert.Equal(Function.TYPE_ID, new Expression("f(1)", f).getCopyOfInitialTokens()[0].tokenTypeId);
             Expression e = new Expression("f(1)", f);
             f.addRelatedExpression(e);
             Assert.True(e.checkSyntax());

@@ -8,13 +8,10 @@ using System.Linq;
 using org.mariuszgromada.math.mxparser;
 using org.mariuszgromada.math.mxparser.parsertokens;
 using Xunit;
+using static Expressions.Tests.CalculationTests;
 
 namespace Expressions.Tests {
     public class SpecialFunctionTests {
-        private static double calc(string text) {
-            return new Expression(text).calculate();
-        }
-
         [Theory]
         [InlineData("Gamma(5)", 24)]
         [InlineData("Gamma(0.5)^2", System.Math.PI)]
