@@ -602,7 +602,7 @@ namespace org.mariuszgromada.math.mxparser {
         }
 
         /// <summary>
-        /// a(k), k rounded: a base case, a value kept from this operation, or the body with the
+        /// a(k), k rounded: a base case, a value kept from this outermost call, or the body with the
         /// index argument set to k.
         /// </summary>
         private double recursiveArgument(RecursiveArgument argument, double index) {
@@ -612,7 +612,7 @@ namespace org.mariuszgromada.math.mxparser {
             double value;
             if (argument.baseValues.TryGetValue(k, out value)) return value;
             long operation = context.getOperationNumber();
-            if (argument.memoOperation != operation || argument.memoContext != context) {
+            if (argument.memoDepth == 0 || argument.memoOperation != operation || argument.memoContext != context) {
                 argument.memo.Clear();
                 argument.memoOperation = operation;
                 argument.memoContext = context;
@@ -620,10 +620,12 @@ namespace org.mariuszgromada.math.mxparser {
             if (argument.memo.TryGetValue(k, out value)) return value;
             double saved = argument.indexArgument.argumentValue;
             argument.indexArgument.argumentValue = k;
+            argument.memoDepth++;
             try {
                 value = argument.argumentExpression.calculateCoreWithCancel(null, cancelId, false, context);
             } finally {
                 argument.indexArgument.argumentValue = saved;
+                argument.memoDepth--;
             }
             argument.memo[k] = value;
             return value;

@@ -1,7 +1,7 @@
 /*
  * A recursive argument a(n): an expression in an index argument n that may call a(...) itself,
- * with base cases given as fixed values. Values calculated during one top-level calculation are
- * kept until the next one begins.
+ * with base cases given as fixed values. Values calculated during one outermost call are kept
+ * until it returns.
  */
 using System.Collections.Generic;
 
@@ -14,12 +14,15 @@ namespace org.mariuszgromada.math.mxparser {
         internal readonly Argument indexArgument;
         internal readonly Dictionary<int, double> baseValues = new Dictionary<int, double>();
         /// <summary>
-        /// Values calculated in the operation numbered memoOperation of memoContext (see
-        /// EvaluationContext.getOperationNumber; the numbers start again in every context).
+        /// Values calculated in the outermost call now running (memoDepth calls deep) of the operation
+        /// numbered memoOperation of memoContext (see EvaluationContext.getOperationNumber; the
+        /// numbers start again in every context). A call from outside its own recursion starts
+        /// afresh, since the values that the body reads may have changed since the last one.
         /// </summary>
         internal readonly Dictionary<int, double> memo = new Dictionary<int, double>();
         internal long memoOperation = -1;
         internal EvaluationContext memoContext;
+        internal int memoDepth;
         /// <summary>
         /// recursiveExpressionString is the body in the index argument named indexName.
         /// </summary>

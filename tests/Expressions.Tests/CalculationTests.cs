@@ -93,6 +93,10 @@ namespace Expressions.Tests {
             Assert.Equal(5, onNewThread(sum.calculate));
             q.setArgumentValue(2);
             Assert.Equal(10, onNewThread(sum.calculate));
+            RecursiveArgument power = new RecursiveArgument("a", "q*a(n-1)", "n");
+            power.addDefinitions(q);
+            power.addBaseCase(0, 1);
+            Assert.Equal(14, calc("sum(q,1,3,a(2))", power, q));
             Assert.Equal(4, calc("[c]^2", new Constant("[c]", 2)));
             Assert.Equal(37, calc("s(3)+a", new Function("s", new Scale()), new Argument("a", new Source())));
         }
