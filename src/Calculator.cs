@@ -111,9 +111,9 @@ namespace org.mariuszgromada.math.mxparser {
 
         /// <summary>
         /// Recursive descent over the tokens. A sign where an operand is expected takes the
-        /// multiplicative chain after it (after ^ or ^^ only the exponent), the other prefix
-        /// operators take a remainder (#) chain, postfix ! and % apply in turn, and a power may
-        /// follow a postfix result.
+        /// multiplicative chain after it (after ^ only the exponent's remainder (#) chain), the
+        /// other prefix operators take a remainder (#) chain, postfix ! and % apply in turn, and a
+        /// power may follow a postfix result.
         /// </summary>
         private sealed class Parser {
             private readonly List<Token> tokens;
@@ -199,9 +199,9 @@ namespace org.mariuszgromada.math.mxparser {
                 while (@is(peek(), Operator.TYPE_ID, operatorId)) {
                     operators.Add(next());
                     Token token = peek();
-                    if (isSign(token)) {
+                    if (power && isSign(token)) {
                         next();
-                        Node exponent = parseRight(null, operatorId);
+                        Node exponent = parseRemainder();
                         operands.Add(token.tokenId == Operator.MINUS_ID ? new UnaryNode(token, exponent) : exponent);
                         break;
                     }
@@ -209,9 +209,20 @@ namespace org.mariuszgromada.math.mxparser {
                         operands.Add(parseUnary());
                         break;
                     }
-                    operands.Add(power ? parseRight(null, Operator.TETRATION_ID) : parsePrimary());
+                    operands.Add(power ? postfixBeforePower(parseRight(null, Operator.TETRATION_ID)) : parsePrimary());
                 }
                 return operators.Count == 0 ? operands[0] : new ChainNode(operands.ToArray(), operators.ToArray(), true);
+            }
+            /// <summary>
+            /// The exponent with the postfix operators after it when a ^ follows them, as in
+            /// a^b!^c, which is a^((b!)^c); otherwise the exponent alone, as in a^b!, which is (a^b)!.
+            /// </summary>
+            private Node postfixBeforePower(Node exponent) {
+                int end = position;
+                while (end < tokens.Count && tokens[end].isUnaryRightOperator()) end++;
+                if (end == position || end == tokens.Count || !@is(tokens[end], Operator.TYPE_ID, Operator.POWER_ID)) return exponent;
+                while (position < end) exponent = new UnaryNode(next(), exponent);
+                return exponent;
             }
             private Node parsePrimary() {
                 RuntimeHelpers.EnsureSufficientExecutionStack();

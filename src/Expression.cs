@@ -240,11 +240,9 @@ namespace org.mariuszgromada.math.mxparser {
                     token = new Token(unknown, Token.NOT_MATCHED, Token.NOT_MATCHED);
                 }
                 position += token.tokenStr.Length;
-                if (token.tokenTypeId == Token.NOT_MATCHED) {
-                    int next = position;
-                    while (next < text.Length && char.IsWhiteSpace(text[next])) next++;
-                    token.looksLike = next < text.Length && text[next] == '(' ? Token.LOOKS_LIKE_FUNCTION : Token.LOOKS_LIKE_ARGUMENT;
-                }
+                // An unknown name looks like a function only when the next token is a '('.
+                if (token.tokenTypeId == Token.NOT_MATCHED) token.looksLike = Token.LOOKS_LIKE_ARGUMENT;
+                else if (token.isLeftParenthesis() && previous != null && previous.tokenTypeId == Token.NOT_MATCHED) previous.looksLike = Token.LOOKS_LIKE_FUNCTION;
                 tokens.Add(token);
             }
             if (impliedMultiplicationMode) {

@@ -573,8 +573,10 @@ internal sealed partial class LaTeXUtils
         private static bool groupChild(Node parent, Node child, int index)
         {
             if (parent.kind == Kind.CALL) return false;
-            if (parent.kind == Kind.PREFIX && parent.binding == SIGN && child.binding == POWER)
-                return true;
+            if (parent.kind == Kind.PREFIX && parent.binding == SIGN &&
+                (child.binding == POWER || child.binding == POSTFIX)) return true;
+            if (parent.kind == Kind.BINARY && parent.binding == PRODUCT && index == 1 &&
+                child.kind == Kind.PREFIX && child.binding == SIGN) return true;
             if (parent.kind == Kind.PREFIX &&
                 (parent.text.Equals("~") || parent.text.Equals("@~")) && child.binding < ATOM)
                 return true;

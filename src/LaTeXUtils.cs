@@ -3,7 +3,8 @@
  * builds an operator tree, and a Renderer writes it out. reconstruct keeps a stack of scopes, one
  * per open parenthesis or call argument list, and collects each scope's tokens as parts. At every
  * closing parenthesis, reduce collapses a scope's parts into nodes by repeatedly firing the best
- * ready operator from a priority queue, with powers held back so they bind right to left. The
+ * ready operator from a priority queue, with powers held back so they bind right to left and an
+ * operator held back while a tighter one after its right operand is pending. The
  * predicates such as strength, delimited and headExponent classify finished nodes, and numberText
  * and name check and format literals and identifiers. Failures become ExportFailure values that
  * carry the offending token index and a flag marking size or nesting limits.
@@ -694,6 +695,12 @@ namespace org.mariuszgromada.math.mxparser {
             if (binding == LaTeXUtils.Binding.SUM && lastPower != null && part.previous == lastPower) {
                 binding = LaTeXUtils.Binding.POWER_SIGN;
             }
+            // An operator whose right operand is followed by a pending operator that binds tighter
+            // waits: that operator takes the operand first, and its firing offers this part again.
+            LaTeXUtils.Part waiting = (part.next == null || part.next.node == null) ? null : part.next.next;
+            if (waiting != null && waiting.node == null && !waiting.token.isParameterSeparator() && LaTeXUtils.binding(waiting.token, waiting.index) < binding) {
+                return;
+            }
             candidates.Add(new LaTeXUtils.Candidate(part, binding));
         }
         /// <summary>
@@ -706,7 +713,8 @@ namespace org.mariuszgromada.math.mxparser {
         /// Links the parts into a chain, finds the rightmost pending power, and queues every ready
         /// operator. It then fires candidates until only target parts remain and the head is
         /// finished. Ties on priority are broken by position: left to right, except for
-        /// right-associative tokens, which go right to left.
+        /// right-associative tokens, which go right to left. An operator is not queued while a
+        /// tighter operator after its right operand is still pending.
         /// </summary>
         private static LaTeXUtils.Part reduce(System.Collections.Generic.List<LaTeXUtils.Part> parts, int index, int separators) {
             if (parts.Count == 0) {

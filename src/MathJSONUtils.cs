@@ -2229,7 +2229,8 @@ internal static class Tokens {
         // Each pass finds the leftmost run of slots at the highest level. left is where the
         // maximum is first reached, and right extends while the level stays there. For levels
         // [0,1,1,0,1], left is 1 and right is 2. Within that run the lowest rank wins, ties going
-        // to the leftmost, which makes operators left-associative.
+        // to the leftmost, which makes operators left-associative. An operator whose right operand
+        // a tighter operator after it still waits for is not ranked until that operator fires.
         while (slots.Count > 1) {
             budget.work(2L * slots.Count, null);
             int left, right, level;
@@ -2276,7 +2277,7 @@ internal static class Tokens {
             else if (power >= 0) {
                 // A power whose neighbours are both ready gets rank 3: tighter than factorial,
                 // sqrt, multiplication and addition, looser than function calls.
-                if (ready(slots, power - 1) && ready(slots, power + 1) && targetRank > 3) { target = power; targetRank = 3; }
+                if (ready(slots, power - 1) && ready(slots, power + 1) && !awaited(slots, power, false) && targetRank > 3) { target = power; targetRank = 3; }
                 else if (targetRank > 6 && power + 2 <= right && ready(slots, power + 2)) {
                     Tree.Operation exponent = slots[power + 1].operation;
                     if (exponent == Tree.Operation.ADD || exponent == Tree.Operation.SUBTRACT) { target = power + 1; targetRank = 6; }
@@ -2334,7 +2335,8 @@ internal static class Tokens {
     /// <summary>
     /// Lower binds tighter, and int.MaxValue means not applicable yet. Function heads with their
     /// parentheses rank −1 for variadic, 0 for two-argument, 1 for one-argument and 2 otherwise.
-    /// Factorial ranks 4, prefix sqrt 5, '*' and '/' 7, and '+' and '-' 8 (unary included).
+    /// Factorial ranks 4, prefix sqrt 5, '*' and '/' 7, and '+' and '-' 8 (unary included), each
+    /// only while no tighter operator waits for its right operand (see awaited).
     /// Relations rank 9 to 14 in Code order, from NotEqual 9 to GreaterEqual 14.
     /// </summary>
     private static int rank(List<Slot> slots, int i) {
@@ -2349,16 +2351,25 @@ internal static class Tokens {
         if (operation == null) return int.MaxValue;
         switch (operation.code) {
             case Tree.Operation.Code.FACTORIAL: return ready(slots, i - 1) ? 4 : int.MaxValue;
-            case Tree.Operation.Code.SQRT: return ready(slots, i + 1) ? 5 : int.MaxValue;
+            case Tree.Operation.Code.SQRT: return ready(slots, i + 1) && !awaited(slots, i, false) ? 5 : int.MaxValue;
             case Tree.Operation.Code.MULTIPLY:
             case Tree.Operation.Code.DIVIDE:
-                return ready(slots, i - 1) && ready(slots, i + 1) ? 7 : int.MaxValue;
+                return ready(slots, i - 1) && ready(slots, i + 1) && !awaited(slots, i, false) ? 7 : int.MaxValue;
             case Tree.Operation.Code.ADD:
             case Tree.Operation.Code.SUBTRACT:
-                return ready(slots, i + 1) ? 8 : int.MaxValue;
+                return ready(slots, i + 1) && !awaited(slots, i, true) ? 8 : int.MaxValue;
             default:
                 return operation.relation() && ready(slots, i - 1) && ready(slots, i + 1) ? 9 + operation.ordinal() - Tree.Operation.NOT_EQUAL.ordinal() : int.MaxValue;
         }
+    }
+
+    /// <summary>
+    /// Whether a tetration after the right operand of the operator at i, or for a sum a '*' or '/',
+    /// still waits for that operand: it binds tighter and takes the operand first.
+    /// </summary>
+    private static bool awaited(List<Slot> slots, int i, bool sum) {
+        Tree.Operation after = i + 2 < slots.Count ? slots[i + 2].operation : null;
+        return after == Tree.Operation.TETRATION || sum && (after == Tree.Operation.MULTIPLY || after == Tree.Operation.DIVIDE);
     }
 
     /// <summary>

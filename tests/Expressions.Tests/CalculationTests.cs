@@ -35,6 +35,7 @@ namespace Expressions.Tests {
         [InlineData("2^3^2", 512)]
         [InlineData("-2^2", 4)]
         [InlineData("2^-1*4", 2)]
+        [InlineData("2^-x!*4+2^-x#2+2^^+x/x*2+2^x!^0", 0.0625 + 0.5 + 4 + 2)]
         [InlineData("10#3+7\\2+2^^3+5!+50%", 1 + 3 + 16 + 120 + 0.5)]
         [InlineData("√16+∛27+∜16", 9)]
         [InlineData("(2<3)+(3<=3)+(1=2)+(1<>2)+(2>=3)", 3)]

@@ -33,6 +33,7 @@ namespace Expressions.Tests {
         [InlineData("h.FF+b.101+b1.+1.5e-3*2+7.7e300/1E+300+8/2E1+[km]+[m/s]+[gall]+[%]")]
         [InlineData("pi+e+[gam]+[true]+2x+2*pi+x*(-x)+f(x,2)+ConFrac(1,2,3)+add(1,2)+mean(1,2,3)")]
         [InlineData("min(x,3)+gcd(12,18)+avg(i,1,4,i)+solve(t^2-2,t,0,2)+del(x^2,x)+√x+∛x+∜x")]
+        [InlineData("1+2*-pi+x/-cos(1.5)/-e+x*2#-x+-(3)!+(x/-x)/-x*2")]
         public void exportThenImportKeepsTheValue(string text) {
             Expression e = new Expression(text, X, F);
             LaTeX.Result<Expression> imported = LaTeX.importExpression(LaTeX.exportExpression(e), X, F);
@@ -57,6 +58,8 @@ namespace Expressions.Tests {
         [InlineData("\\begin{cases} 1 & x<0 \\\\ 2 & \\text{otherwise} \\end{cases}", "if(x<0,1,2)", 2)]
         [InlineData("8/2\\times 10^{1}+2\\times 10^{1}!", "8/2*10^1+2*(10^1)!", 40 + 7257600)]
         [InlineData("1\\,\\frac{3}{4}\\cdot(\\mathrm{FF})_{16}+3!+50\\%-\\neg 0", "1_3_4*b16.FF+3!+50%-(~0)", 446.25 + 6 + 0.5 - 1)]
+        [InlineData("-3!", "-(3!)", -6)]
+        [InlineData("x\\oplus 0", "x(+)0", 1)]
         public void importExpressionReadsEachConstruct(string latex, string text, double value) {
             Expression e = LaTeX.importExpression(latex, X, new Argument("y", 2)).getValue();
             Assert.Equal(text, e.getExpressionString());

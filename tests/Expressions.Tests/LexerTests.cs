@@ -32,6 +32,7 @@ namespace Expressions.Tests {
             Assert.Equal("function", list[0].looksLike);
             Assert.Equal(-1, list[0].tokenTypeId);
             Assert.Equal("argument", list[list.Count - 1].looksLike);
+            Assert.Equal("argument", new Expression("x(+)y").getCopyOfInitialTokens()[0].looksLike);
         }
 
         [Fact]

@@ -17,6 +17,7 @@ namespace Expressions.Tests {
             Assert.Equal("[\"Add\",[\"Subtract\",[\"Multiply\",\"c\",[\"Power\",\"x\",2]],[\"Sin\",[\"Multiply\",\"Pi\",\"x\"]]],\"z\"]", result.getValue());
             Assert.NotEmpty(result.getDiagnostics());
             Assert.Contains("\"Sin\"", MathJSON.exportExpression(e));
+            Assert.Equal("[\"Add\",1,[\"Multiply\",2,[\"Negate\",\"Pi\"]],[\"Multiply\",\"x\",[\"MxParserTetration\",2,\"x\"]]]", MathJSON.exportExpression(new Expression("1+2*-pi+x*2^^+x", x)));
         }
 
         [Fact]
