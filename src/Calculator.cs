@@ -623,10 +623,9 @@ namespace org.mariuszgromada.math.mxparser {
             double value;
             if (argument.baseValues.TryGetValue(k, out value)) return value;
             long operation = context.getOperationNumber();
-            if (argument.memoDepth == 0 || argument.memoOperation != operation || argument.memoContext != context) {
+            if (argument.memoDepth == 0 || argument.memoOperation != operation) {
                 argument.memo.Clear();
                 argument.memoOperation = operation;
-                argument.memoContext = context;
             }
             if (argument.memo.TryGetValue(k, out value)) return value;
             double saved = argument.indexArgument.argumentValue;

@@ -2275,8 +2275,9 @@ internal static class Tokens {
             // calls.
             if (tetration >= 0 && targetRank >= 3) target = tetration;
             else if (power >= 0) {
-                // A power whose neighbours are both ready gets rank 3: tighter than factorial,
-                // sqrt, multiplication and addition, looser than function calls.
+                // A power whose neighbours are both ready, and whose exponent no tetration waits
+                // for, gets rank 3: tighter than factorial, sqrt, multiplication and addition,
+                // looser than function calls.
                 if (ready(slots, power - 1) && ready(slots, power + 1) && !awaited(slots, power, false) && targetRank > 3) { target = power; targetRank = 3; }
                 else if (targetRank > 6 && power + 2 <= right && ready(slots, power + 2)) {
                     Tree.Operation exponent = slots[power + 1].operation;

@@ -14,14 +14,12 @@ namespace org.mariuszgromada.math.mxparser {
         internal readonly Argument indexArgument;
         internal readonly Dictionary<int, double> baseValues = new Dictionary<int, double>();
         /// <summary>
-        /// Values calculated in the outermost call now running (memoDepth calls deep) of the operation
-        /// numbered memoOperation of memoContext (see EvaluationContext.getOperationNumber; the
-        /// numbers start again in every context). A call from outside its own recursion starts
-        /// afresh, since the values that the body reads may have changed since the last one.
+        /// Values calculated in the outermost call now running, memoDepth calls deep, of the operation
+        /// numbered memoOperation (see EvaluationContext.getOperationNumber). A call from outside
+        /// its own recursion starts afresh, since the values that the body reads may have changed.
         /// </summary>
         internal readonly Dictionary<int, double> memo = new Dictionary<int, double>();
         internal long memoOperation = -1;
-        internal EvaluationContext memoContext;
         internal int memoDepth;
         /// <summary>
         /// recursiveExpressionString is the body in the index argument named indexName.
@@ -37,7 +35,6 @@ namespace org.mariuszgromada.math.mxparser {
         /// </summary>
         public void addBaseCase(int index, double value) {
             baseValues[index] = value;
-            memoOperation = -1;
         }
     }
 }
