@@ -162,7 +162,7 @@ namespace org.mariuszgromada.math.mxparser {
 					int headerEnd = position;
 					need("=");
 					Node body = formula();
-					// Slip: LaTeXUtils.2.cs literal() takes any binding-50 prefix over a number for a
+					// LaTeXUtils.2.cs literal() takes any binding-50 prefix over a number for a
 					// signed number, and namedCall's @~ has binding 50 too. Its number
 					// is re-kinded UPRIGHT, which emits the same text, so x = \operatorname{bitNot}(5)
 					// becomes an Argument over "@~5" instead of a misread literal.

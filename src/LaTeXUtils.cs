@@ -387,9 +387,8 @@ namespace org.mariuszgromada.math.mxparser {
                 string fraction = "\\frac{" + parts[1] + "}{" + parts[2] + "}";
                 // A negative whole part, or a numerator at least as large as the denominator, is
                 // written as an explicit sum in parentheses: "1_5_4" gives "(1+\frac{5}{4})" and
-                // "-1_1_2" gives "(-1+\frac{1}{2})".
+                // "-1_1_2", which the lexer reads as -1.5, gives "-\left(1+\frac{1}{2}\right)".
                 if (parts[0].StartsWith("-", StringComparison.Ordinal) || LaTeXUtils.compareUnsignedIntegers(parts[1], parts[2]) >= 0) {
-                    // Slip mended: the lexer reads "-1_1_2" as -1.5, so the sign stays outside: "-\left(1+\frac{1}{2}\right)".
                     return parts[0].StartsWith("-", StringComparison.Ordinal) ? "-\\left(" + parts[0].Substring(1) + "+" + fraction + "\\right)" : "(" + parts[0] + "+" + fraction + ")";
                 }
                 return parts[0] + "\\," + fraction;

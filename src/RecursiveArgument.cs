@@ -14,9 +14,9 @@ namespace org.mariuszgromada.math.mxparser {
         internal readonly Argument indexArgument;
         internal readonly Dictionary<int, double> baseValues = new Dictionary<int, double>();
         /// <summary>
-        /// Values calculated in the outermost call now running, memoDepth calls deep, of the operation
-        /// numbered memoOperation (see EvaluationContext.getOperationNumber). A call from outside
-        /// its own recursion starts afresh, since the values that the body reads may have changed.
+        /// Values calculated in the outermost call now running (memoDepth counts the calls under way)
+        /// of the operation numbered memoOperation (see EvaluationContext.getOperationNumber). A call
+        /// from outside its own recursion starts afresh, since the values the body reads may change.
         /// </summary>
         internal readonly Dictionary<int, double> memo = new Dictionary<int, double>();
         internal long memoOperation = -1;

@@ -161,8 +161,8 @@ namespace Expressions.Tests {
         [Fact]
         public void definitionsJoinRelatedExpressions() {
             Function f = new Function("f", "x+1", "x");
-            Assert.Equal(Function.TYPE_ID, new Expression("f(1)", f).getCopyOfInitialTokens()[0].tokenTypeId);
             Expression e = new Expression("f(1)", f);
+            Assert.Equal(Function.TYPE_ID, e.getCopyOfInitialTokens()[0].tokenTypeId);
             f.addRelatedExpression(e);
             Assert.True(e.checkSyntax());
             f.setParametersNumber(2);
