@@ -1,5 +1,5 @@
 /*
- * LaTeX export, second part: the strength classes that the predicates of LaTeXUtils.cs return,
+ * LaTeX export renderer: the strength classes that the predicates of LaTeXUtils.cs return,
  * the rendering rule of every built-in keyword (makeRules), and the Renderer that writes a
  * reconstructed operator tree as LaTeX. The Renderer works through an explicit stack of texts and
  * pending visits instead of recursing, so very deep trees cannot exhaust the call stack. Every

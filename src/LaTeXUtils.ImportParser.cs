@@ -5,7 +5,7 @@
  * juxtaposition as multiplication, prefix signs and \neg, postfix !, \% and powers. The primaries
  * are numbers, mixed numbers (1\,\frac{3}{4}), base literals ((\mathrm{FF})_{16}), letters, Greek
  * commands, \mathit and \mathrm names, bracketed names, groups, \sqrt and \binom, and the commands
- * handed to the named readers of LaTeXUtils.3.cs. formula reads a whole expression and
+ * handed to the named readers of LaTeXUtils.ImportReaders.cs. formula reads a whole expression and
  * declaration a definition with its header. Also holds Op, Piece, EMPTY and Spellings.resolve,
  * which maps a built-in name onto a spelling the current token configuration still accepts.
  */
@@ -162,8 +162,8 @@ namespace org.mariuszgromada.math.mxparser {
 					int headerEnd = position;
 					need("=");
 					Node body = formula();
-					// LaTeXUtils.2.cs literal() takes any binding-50 prefix over a number for a
-					// signed number, and namedCall's @~ has binding 50 too. Its number
+					// literal() takes any SIGN-binding prefix over a number for a
+					// signed number, and namedCall's @~ has binding SIGN too. Its number
 					// is re-kinded UPRIGHT, which emits the same text, so x = \operatorname{bitNot}(5)
 					// becomes an Argument over "@~5" instead of a misread literal.
 					if (body.kind == Kind.PREFIX && body.text.Equals("@~") && body.children[0].kind == Kind.NUMBER) {
