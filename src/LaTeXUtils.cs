@@ -10,10 +10,7 @@
  * carry the offending token index and a flag marking size or nesting limits.
  */
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Diagnostics.CodeAnalysis;
-using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using org.mariuszgromada.math.mxparser.parsertokens;
@@ -27,55 +24,55 @@ namespace org.mariuszgromada.math.mxparser {
         /// through to the caller.
         /// </summary>
         internal static string exportExpression(Expression expression) {
-            LaTeXUtils.Node node = reconstruct(expression.getCopyOfInitialTokens());
+            Node node = reconstruct(expression.getCopyOfInitialTokens());
             if (node != null) {
-                return new LaTeXUtils.Renderer(node).render();
+                return new Renderer(node).render();
             }
             return "";
         }
         /// <summary>
         /// A token is identified by its pair of type id and token id, and both must match.
         /// </summary>
-        private static bool @is(LaTeXUtils.Node n, int type, int id) {
+        private static bool @is(Node n, int type, int id) {
             return n.token.tokenTypeId == type && n.token.tokenId == id;
         }
         /// <summary>
         /// An operand atom that is not a number: either an identifier token or a token of type id
         /// -1, which reconstruct also accepts as an operand.
         /// </summary>
-        private static bool identifier(LaTeXUtils.Node n) {
-            return n.form == LaTeXUtils.Form.ATOM && !n.token.isNumber() && (n.token.isIdentifier() || n.token.tokenTypeId == -1);
+        private static bool identifier(Node n) {
+            return n.form == Form.ATOM && !n.token.isNumber() && (n.token.isIdentifier() || n.token.tokenTypeId == Token.NOT_MATCHED);
         }
         /// <summary>
         /// Only number atoms whose text matches DECIMAL qualify, so fraction forms like "3_4" and
         /// base forms like "h.FF" are excluded.
         /// </summary>
-        private static bool decimalAtom(LaTeXUtils.Node n) {
-            return n.form == LaTeXUtils.Form.ATOM && n.token.isNumber() && LaTeXUtils.DECIMAL.IsMatch(n.token.tokenStr);
+        private static bool decimalAtom(Node n) {
+            return n.form == Form.ATOM && n.token.isNumber() && DECIMAL.IsMatch(n.token.tokenStr);
         }
         /// <summary>
         /// A decimal with no leading sign and no exponent: "2.5" qualifies, while "-2", "+2" and
         /// "1e3" do not.
         /// </summary>
-        private static bool unsignedNumber(LaTeXUtils.Node n) {
+        private static bool unsignedNumber(Node n) {
             return decimalAtom(n) && !n.token.tokenStr.StartsWith("-", StringComparison.Ordinal) && !n.token.tokenStr.StartsWith("+", StringComparison.Ordinal) && n.token.tokenStr.IndexOf('e') < 0 && n.token.tokenStr.IndexOf('E') < 0;
         }
-        private static bool singleSymbol(LaTeXUtils.Node n) {
-            return identifier(n) && (n.token.tokenStr.Length == 1 || @is(n, 9, 1) || @is(n, 9, 2));
+        private static bool singleSymbol(Node n) {
+            return identifier(n) && (n.token.tokenStr.Length == 1 || @is(n, ConstantValue.TYPE_ID, ConstantValue.PI_ID) || @is(n, ConstantValue.TYPE_ID, ConstantValue.EULER_ID));
         }
         /// <summary>
         /// A BINARY node of the (1,3) operator, which binding classes as PRODUCT, with an unsigned
         /// number on the left and a single symbol on the right, such as 2 and x.
         /// </summary>
-        private static bool compactProduct(LaTeXUtils.Node n) {
-            return n.form == LaTeXUtils.Form.BINARY && @is(n, 1, 3) && unsignedNumber(n.children[0]) && singleSymbol(n.children[1]);
+        private static bool compactProduct(Node n) {
+            return n.form == Form.BINARY && @is(n, Operator.TYPE_ID, Operator.MULTIPLY_ID) && unsignedNumber(n.children[0]) && singleSymbol(n.children[1]);
         }
         /// <summary>
         /// Identifiers count only when they have no rule or their rule asks for atomic
         /// presentation, the same test headExponent uses.
         /// </summary>
-        private static bool bareArgument(LaTeXUtils.Node n) {
-            LaTeXUtils.Rule rule = LaTeXUtils.rule(n.token);
+        private static bool bareArgument(Node n) {
+            Rule rule = LaTeXUtils.rule(n.token);
             return unsignedNumber(n) || identifier(n) && (rule == null || rule.atomicPresentation) || compactProduct(n);
         }
         /// <summary>
@@ -83,8 +80,8 @@ namespace org.mariuszgromada.math.mxparser {
         /// "12" and "007" pass, while "0", "00" and "1.5" fail, the last because '.' is not a
         /// digit.
         /// </summary>
-        private static bool headExponent(LaTeXUtils.Node n) {
-            LaTeXUtils.Rule rule = LaTeXUtils.rule(n.token);
+        private static bool headExponent(Node n) {
+            Rule rule = LaTeXUtils.rule(n.token);
             if (identifier(n) && (rule == null || rule.atomicPresentation)) {
                 return true;
             }
@@ -108,16 +105,16 @@ namespace org.mariuszgromada.math.mxparser {
         /// Negative means either a PREFIX node of the (1,2) sign or a number atom whose own text
         /// starts with '-'.
         /// </summary>
-        private static bool negative(LaTeXUtils.Node n) {
-            return n.form == LaTeXUtils.Form.PREFIX && @is(n, 1, 2) || n.form == LaTeXUtils.Form.ATOM && n.token.isNumber() && n.token.tokenStr.StartsWith("-", StringComparison.Ordinal);
+        private static bool negative(Node n) {
+            return n.form == Form.PREFIX && @is(n, Operator.TYPE_ID, Operator.MINUS_ID) || n.form == Form.ATOM && n.token.isNumber() && n.token.tokenStr.StartsWith("-", StringComparison.Ordinal);
         }
         //Single-argument CONTINUED_FRACTION calls pass their argument through unchanged; look through them.
-        private static LaTeXUtils.Node presentation(LaTeXUtils.Node n) {
-            LaTeXUtils.Rule r;
+        private static Node presentation(Node n) {
+            Rule r;
             // The rule is looked up again after each step down, so nested single-argument
             // continued-fraction calls are all skipped until a node of another kind, or one with a
             // different argument count, is reached.
-            for (r = LaTeXUtils.rule(n.token); r != null && r.style == LaTeXUtils.Style.CONTINUED_FRACTION && n.children.Count == 1; r = LaTeXUtils.rule(n.token)) {
+            for (r = rule(n.token); r != null && r.style == Style.CONTINUED_FRACTION && n.children.Count == 1; r = rule(n.token)) {
                 n = n.children[0];
             }
             return n;
@@ -126,39 +123,39 @@ namespace org.mariuszgromada.math.mxparser {
         /// Works on the looked-through node: any sign prefix, any negative node, or a number atom
         /// written with a leading '+'.
         /// </summary>
-        private static bool signed(LaTeXUtils.Node n) {
+        private static bool signed(Node n) {
             n = presentation(n);
-            return n.form == LaTeXUtils.Form.PREFIX && LaTeXUtils.isSign(n.token) || negative(n) || n.form == LaTeXUtils.Form.ATOM && n.token.isNumber() && n.token.tokenStr.StartsWith("+", StringComparison.Ordinal);
+            return n.form == Form.PREFIX && isSign(n.token) || negative(n) || n.form == Form.ATOM && n.token.isNumber() && n.token.tokenStr.StartsWith("+", StringComparison.Ordinal);
         }
-        private static bool delimited(LaTeXUtils.Node n) {
+        private static bool delimited(Node n) {
             n = presentation(n);
-            LaTeXUtils.Rule rule = LaTeXUtils.rule(n.token);
+            Rule rule = LaTeXUtils.rule(n.token);
             // Decides which nodes strength ranks as ATOM whatever their form. Unicode root
             // prefixes always qualify. For a token with an OPERATOR-style rule, only type-11
             // tokens and the (1,14), (1,7) and (1,13) operators qualify; for any other rule style,
             // only the listed type-4 and type-5 tokens qualify. A token without a rule qualifies
             // only as a CALL node.
-            return n.form == LaTeXUtils.Form.PREFIX && n.token.isUnicodeRootOperator() || (rule != null ? rule.style == LaTeXUtils.Style.OPERATOR ? n.token.tokenTypeId == 11 || @is(n, 1, 14) || @is(n, 1, 7) || @is(n, 1, 13) : @is(n, 4, 24) || @is(n, 4, 26) || @is(n, 4, 27) || @is(n, 4, 16) || (@is(n, 5, 20) || @is(n, 5, 3)) : n.form == LaTeXUtils.Form.CALL);
+            return n.form == Form.PREFIX && n.token.isUnicodeRootOperator() || (rule != null ? rule.style == Style.OPERATOR ? n.token.tokenTypeId == BitwiseOperator.TYPE_ID || @is(n, Operator.TYPE_ID, Operator.NAN_COALESCE_ID) || @is(n, Operator.TYPE_ID, Operator.MOD_ID) || @is(n, Operator.TYPE_ID, Operator.DIVIDE_QUOTIENT_ID) : @is(n, Function1Arg.TYPE_ID, Function1Arg.ABS_ID) || @is(n, Function1Arg.TYPE_ID, Function1Arg.FLOOR_ID) || @is(n, Function1Arg.TYPE_ID, Function1Arg.CEIL_ID) || @is(n, Function1Arg.TYPE_ID, Function1Arg.SQRT_ID) || (@is(n, Function2Arg.TYPE_ID, Function2Arg.ROOT_ID) || @is(n, Function2Arg.TYPE_ID, Function2Arg.BINOM_COEFF_ID)) : n.form == Form.CALL);
         }
         /// <summary>
         /// For numbers, grouping depends only on being unsigned, so a base such as "-2" or "1e3"
         /// needs it. Other nodes need it when they are not delimited and are either weaker than
         /// ATOM or calls.
         /// </summary>
-        private static bool powerBaseNeedsGrouping(LaTeXUtils.Node n) {
+        private static bool powerBaseNeedsGrouping(Node n) {
             n = presentation(n);
             if (n.token.isNumber()) {
                 return !unsignedNumber(n);
             }
-            return !delimited(n) && (strength(n) < LaTeXUtils.ATOM || n.form == LaTeXUtils.Form.CALL);
+            return !delimited(n) && (strength(n) < ATOM || n.form == Form.CALL);
         }
         //Range- and integral-style calls, which bind as additive terms.
-        private static bool extensive(LaTeXUtils.Node n) {
+        private static bool extensive(Node n) {
             n = presentation(n);
-            LaTeXUtils.Rule rule = LaTeXUtils.rule(n.token);
+            Rule rule = LaTeXUtils.rule(n.token);
             // Besides the RANGE and INTEGRAL styles, the (8,15) and (8,16) tokens count too, but
             // only when a rule exists for them at all.
-            return rule != null && (rule.style == LaTeXUtils.Style.RANGE || rule.style == LaTeXUtils.Style.INTEGRAL || @is(n, 8, 15) || @is(n, 8, 16));
+            return rule != null && (rule.style == Style.RANGE || rule.style == Style.INTEGRAL || @is(n, CalculusOperator.TYPE_ID, CalculusOperator.FORW_DIFF_ID) || @is(n, CalculusOperator.TYPE_ID, CalculusOperator.BACKW_DIFF_ID));
         }
         /// <summary>
         /// Returns a precedence class for a node, checked in a fixed order so that the first match
@@ -166,71 +163,71 @@ namespace org.mariuszgromada.math.mxparser {
         /// ADDITIVE before the delimited test is reached. A single-child call of that style never
         /// gets here, because presentation has already replaced it with its child.
         /// </summary>
-        private static int strength(LaTeXUtils.Node n) {
+        private static int strength(Node n) {
             n = presentation(n);
-            LaTeXUtils.Rule rule = LaTeXUtils.rule(n.token);
-            if (n.form == LaTeXUtils.Form.CALL && rule != null) {
-                if (rule.style == LaTeXUtils.Style.LIST_SUM || rule.style == LaTeXUtils.Style.CONTINUED_FRACTION && n.children.Count > 1) {
-                    return LaTeXUtils.ADDITIVE;
+            Rule rule = LaTeXUtils.rule(n.token);
+            if (n.form == Form.CALL && rule != null) {
+                if (rule.style == Style.LIST_SUM || rule.style == Style.CONTINUED_FRACTION && n.children.Count > 1) {
+                    return ADDITIVE;
                 }
-                if (rule.style == LaTeXUtils.Style.LIST_PRODUCT) {
-                    return LaTeXUtils.PRODUCT;
+                if (rule.style == Style.LIST_PRODUCT) {
+                    return PRODUCT;
                 }
-                if (rule.style == LaTeXUtils.Style.LIST_OR || rule.style == LaTeXUtils.Style.LIST_AND) {
-                    return LaTeXUtils.LOGICAL;
+                if (rule.style == Style.LIST_OR || rule.style == Style.LIST_AND) {
+                    return LOGICAL;
                 }
-                if (LaTeXUtils.extensive(n)) {
-                    return LaTeXUtils.ADDITIVE;
+                if (extensive(n)) {
+                    return ADDITIVE;
                 }
             }
             if (delimited(n)) {
-                return LaTeXUtils.ATOM;
+                return ATOM;
             }
             // Number atoms with a sign or an exponent, such as "-2" or "1e3", rank POWER rather
             // than ATOM.
-            if (n.form == LaTeXUtils.Form.ATOM && n.token.isNumber() && !unsignedNumber(n)) {
-                return LaTeXUtils.POWER;
+            if (n.form == Form.ATOM && n.token.isNumber() && !unsignedNumber(n)) {
+                return POWER;
             }
             // Atoms whose rule asks for non-atomic presentation also rank POWER.
-            if (n.form == LaTeXUtils.Form.ATOM && rule != null && !rule.atomicPresentation) {
-                return LaTeXUtils.POWER;
+            if (n.form == Form.ATOM && rule != null && !rule.atomicPresentation) {
+                return POWER;
             }
-            if (n.form == LaTeXUtils.Form.ATOM || n.form == LaTeXUtils.Form.CALL) {
-                return LaTeXUtils.negative(n) ? LaTeXUtils.SIGN : LaTeXUtils.ATOM;
+            if (n.form == Form.ATOM || n.form == Form.CALL) {
+                return negative(n) ? SIGN : ATOM;
             }
-            if (n.form == LaTeXUtils.Form.PREFIX) {
+            if (n.form == Form.PREFIX) {
                 // Sign prefixes rank SIGN, Unicode roots ATOM, and every other prefix operator
                 // NOT.
-                return LaTeXUtils.isSign(n.token) ? LaTeXUtils.SIGN : (!n.token.isUnicodeRootOperator() ? LaTeXUtils.NOT : LaTeXUtils.ATOM);
+                return isSign(n.token) ? SIGN : (!n.token.isUnicodeRootOperator() ? NOT : ATOM);
             }
-            if (n.form == LaTeXUtils.Form.POSTFIX) {
-                return LaTeXUtils.POSTFIX;
+            if (n.form == Form.POSTFIX) {
+                return POSTFIX;
             }
             // Remaining binary nodes of type 1: right-associative ones and (1,4) rank POWER, signs
             // used as binary rank ADDITIVE, (1,13) ranks ATOM, and all others rank PRODUCT. Binary
             // nodes of type 3 rank RELATION, and every other type falls to LOGICAL.
-            if (n.token.tokenTypeId == 1) {
-                if (LaTeXUtils.rightAssociative(n.token)) {
-                    return LaTeXUtils.POWER;
+            if (n.token.tokenTypeId == Operator.TYPE_ID) {
+                if (rightAssociative(n.token)) {
+                    return POWER;
                 }
-                if (LaTeXUtils.isSign(n.token)) {
-                    return LaTeXUtils.ADDITIVE;
+                if (isSign(n.token)) {
+                    return ADDITIVE;
                 }
-                if (LaTeXUtils.@is(n, 1, 4)) {
-                    return LaTeXUtils.POWER;
+                if (@is(n, Operator.TYPE_ID, Operator.DIVIDE_ID)) {
+                    return POWER;
                 }
-                return LaTeXUtils.@is(n, 1, 13) ? LaTeXUtils.ATOM : LaTeXUtils.PRODUCT;
+                return @is(n, Operator.TYPE_ID, Operator.DIVIDE_QUOTIENT_ID) ? ATOM : PRODUCT;
             }
-            return n.token.tokenTypeId != 3 ? LaTeXUtils.LOGICAL : LaTeXUtils.RELATION;
+            return n.token.tokenTypeId != BinaryRelation.TYPE_ID ? LOGICAL : RELATION;
         }
-        private static LaTeXUtils.Visit visit(LaTeXUtils.Node node) {
+        private static Visit visit(Node node) {
             // A plain visit with both flags off and no extra value.
-            return new LaTeXUtils.Visit(node, false, false, null);
+            return new Visit(node, false, false, null);
         }
-        private static LaTeXUtils.Visit grouped(LaTeXUtils.Node node, bool wrap, bool forceCall) {
+        private static Visit grouped(Node node, bool wrap, bool forceCall) {
             // The Visit constructor takes forceCall before wrap, the reverse of this method's
             // parameter order.
-            return new LaTeXUtils.Visit(node, forceCall, wrap, null);
+            return new Visit(node, forceCall, wrap, null);
         }
         /// <summary>
         /// Only ASCII letters count, so Greek or other Unicode letters never extend a control word.
@@ -265,15 +262,15 @@ namespace org.mariuszgromada.math.mxparser {
         /// after 1 digit; two leading zeros are dropped and one trailing zero, giving (-1, 1-2+2 =
         /// 1, "12"), that is -0.12e1 = -1.2. Returns null for non-decimals.
         /// </summary>
-        private static LaTeXUtils.DecimalLiteral literalValue(LaTeXUtils.Node n) {
+        private static DecimalLiteral literalValue(Node n) {
             bool negated = false;
             // Only one sign prefix is unwrapped. A (1,2) prefix flips the sign, so a minus prefix
             // applied to the literal "-3" gives sign +1.
-            if (n.form == LaTeXUtils.Form.PREFIX && LaTeXUtils.isSign(n.token)) {
-                negated = LaTeXUtils.@is(n, 1, 2);
+            if (n.form == Form.PREFIX && isSign(n.token)) {
+                negated = @is(n, Operator.TYPE_ID, Operator.MINUS_ID);
                 n = n.children[0];
             }
-            if (!LaTeXUtils.decimalAtom(n)) {
+            if (!decimalAtom(n)) {
                 return null;
             }
             string tokenStr = n.token.tokenStr;
@@ -308,7 +305,7 @@ namespace org.mariuszgromada.math.mxparser {
                 }
                 exponent *= exponentSign;
             }
-            System.Text.StringBuilder digits = new System.Text.StringBuilder();
+            StringBuilder digits = new StringBuilder();
             // With no '.', the point sits after the last mantissa digit, so "5" has position 1 and
             // becomes (1, 1, "5").
             int pointPosition = mantissaEnd - start;
@@ -329,12 +326,12 @@ namespace org.mariuszgromada.math.mxparser {
             if (first == end) {
                 // All-zero digits collapse to sign 0, so "0", "-0.00" and "0e5" all yield the same
                 // literal.
-                return new LaTeXUtils.DecimalLiteral(0, 0, "0");
+                return new DecimalLiteral(0, 0, "0");
             }
             while (end > first && digits[end - 1] == '0') {
                 end--;
             }
-            return new LaTeXUtils.DecimalLiteral(sign, pointPosition - first + exponent, digits.ToString(first, end - first));
+            return new DecimalLiteral(sign, pointPosition - first + exponent, digits.ToString(first, end - first));
         }
         /// <summary>
         /// Compares digit strings by numeric value without parsing, so any length works. Leading
@@ -354,8 +351,8 @@ namespace org.mariuszgromada.math.mxparser {
             }
             return string.CompareOrdinal(a.Substring(offsetA), b.Substring(offsetB));
         }
-        private static string number(LaTeXUtils.Node n) {
-            return LaTeXUtils.numberText(n.token.tokenStr, n.index);
+        private static string number(Node n) {
+            return numberText(n.token.tokenStr, n.index);
         }
         /// <summary>
         /// Accepts three literal forms: decimals, underscore fractions, and base literals written
@@ -364,19 +361,19 @@ namespace org.mariuszgromada.math.mxparser {
         /// </summary>
         private static string numberText(string s, int index) {
             if (s.Length > 100000) {
-                throw LaTeXUtils.resourceLimit(index, "literal budget exceeded");
+                throw resourceLimit(index, "literal budget exceeded");
             }
-            if (LaTeXUtils.DECIMAL.IsMatch(s)) {
+            if (DECIMAL.IsMatch(s)) {
                 int exponentIndex = Math.Max(s.IndexOf('e'), s.IndexOf('E'));
                 // The mantissa goes through decimalText and the exponent text is copied as it
                 // stands: "1.5e-3" becomes "1.5\times 10^{-3}" and ".5e2" becomes "0.5\times
                 // 10^{2}".
                 if (exponentIndex >= 0) {
-                    return LaTeXUtils.decimalText(s.Substring(0, exponentIndex)) + "\\times 10^{" + s.Substring(exponentIndex + 1) + "}";
+                    return decimalText(s.Substring(0, exponentIndex)) + "\\times 10^{" + s.Substring(exponentIndex + 1) + "}";
                 }
-                return LaTeXUtils.decimalText(s);
+                return decimalText(s);
             }
-            if (LaTeXUtils.FRACTION.IsMatch(s)) {
+            if (FRACTION.IsMatch(s)) {
                 // Two parts form a plain fraction and keep any sign in the numerator, so "-3_4"
                 // gives \frac{-3}{4}. Three parts form a mixed number: "1_3_4" gives
                 // "1\,\frac{3}{4}".
@@ -388,7 +385,7 @@ namespace org.mariuszgromada.math.mxparser {
                 // A negative whole part, or a numerator at least as large as the denominator, is
                 // written as an explicit sum in parentheses: "1_5_4" gives "(1+\frac{5}{4})" and
                 // "-1_1_2", which the lexer reads as -1.5, gives "-\left(1+\frac{1}{2}\right)".
-                if (parts[0].StartsWith("-", StringComparison.Ordinal) || LaTeXUtils.compareUnsignedIntegers(parts[1], parts[2]) >= 0) {
+                if (parts[0].StartsWith("-", StringComparison.Ordinal) || compareUnsignedIntegers(parts[1], parts[2]) >= 0) {
                     return parts[0].StartsWith("-", StringComparison.Ordinal) ? "-\\left(" + parts[0].Substring(1) + "+" + fraction + "\\right)" : "(" + parts[0] + "+" + fraction + ")";
                 }
                 return parts[0] + "\\," + fraction;
@@ -412,18 +409,18 @@ namespace org.mariuszgromada.math.mxparser {
                     radix = 2;
                 }
                 else {
-                    if (!LaTeXUtils.matches(prefix, "[bB][0-9]{1,2}")) {
-                        throw LaTeXUtils.error(index, "invalid numeric literal");
+                    if (!matches(prefix, "[bB][0-9]{1,2}")) {
+                        throw error(index, "invalid numeric literal");
                     }
                     radix = int.Parse(prefix.Substring(1));
                 }
                 if (radix < 1 || radix > 36) {
-                    throw LaTeXUtils.error(index, "invalid numeral base");
+                    throw error(index, "invalid numeral base");
                 }
                 string digits = s.Substring(point + 1);
                 // Only base 1 may have an empty digit string; it renders as \varepsilon.
                 if (digits.Length == 0 && radix != 1) {
-                    throw LaTeXUtils.error(index, "missing numeral digits");
+                    throw error(index, "missing numeral digits");
                 }
                 for (int i = 0; i < digits.Length; i++) {
                     char c = digits[i];
@@ -444,13 +441,13 @@ namespace org.mariuszgromada.math.mxparser {
                         valid = value < radix;
                     }
                     if (!valid) {
-                        throw LaTeXUtils.error(index, "invalid numeral digit");
+                        throw error(index, "invalid numeral digit");
                     }
                 }
                 // The sign stays outside the group: "-h.FF" gives "-(\mathrm{FF})_{16}".
                 return s.Substring(0, start) + "(" + ((digits.Length == 0) ? "\\varepsilon" : ("\\mathrm{" + digits + "}")) + ")_{" + radix.ToString() + "}";
             }
-            throw LaTeXUtils.error(index, "invalid numeric literal");
+            throw error(index, "invalid numeric literal");
         }
         /// <summary>
         /// Adds a zero before a leading point: ".5" gives "0.5" and "-.5" gives "-0.5"; other text
@@ -477,12 +474,12 @@ namespace org.mariuszgromada.math.mxparser {
             string body = bracketed ? source.Substring(1, source.Length - 2) : source;
             // The length check runs before the regex, so oversized names never reach NAME.
             if (body.Length > 100000) {
-                throw LaTeXUtils.resourceLimit(index, "invalid identifier");
+                throw resourceLimit(index, "invalid identifier");
             }
-            if (!LaTeXUtils.NAME.IsMatch(body)) {
-                throw LaTeXUtils.error(index, "invalid identifier");
+            if (!NAME.IsMatch(body)) {
+                throw error(index, "invalid identifier");
             }
-            string unicode = LaTeXUtils.UNICODE_NAMES.get(body);
+            string unicode = UNICODE_NAMES.get(body);
             if (unicode != null) {
                 return bracketed ? ("[" + unicode + "]") : (function ? ("\\operatorname{" + unicode + "}") : unicode);
             }
@@ -500,47 +497,47 @@ namespace org.mariuszgromada.math.mxparser {
         /// check makes sure there is exactly one name per UTF-16 character; a mismatch throws while
         /// the type initialises.
         /// </summary>
-        private static LaTeXUtils.FrozenMap<string, string> makeUnicodeNames() {
-            System.Collections.Generic.Dictionary<string, string> map = new System.Collections.Generic.Dictionary<string, string>();
+        private static FrozenMap<string, string> makeUnicodeNames() {
+            Dictionary<string, string> map = new Dictionary<string, string>();
             string letters = "αβγδεζηθικλμνξοπρςστυφχψωΑΒΓΔΕΖΗΘΙΚΛΜΝΞΟΠΡΣΤΥΦΧΨΩ∑∏ℿ∆∇∫ℼℇⅇℯ∂";
             string[] names = new string[]{ "\\alpha", "\\beta", "\\gamma", "\\delta", "\\epsilon", "\\zeta", "\\eta", "\\theta", "\\iota", "\\kappa", "\\lambda", "\\mu", "\\nu", "\\xi", "o", "\\pi", "\\rho", "\\varsigma", "\\sigma", "\\tau", "\\upsilon", "\\varphi", "\\chi", "\\psi", "\\omega", "A", "B", "\\Gamma", "\\Delta", "E", "Z", "H", "\\Theta", "I", "K", "\\Lambda", "M", "N", "\\Xi", "O", "\\Pi", "P", "\\Sigma", "T", "\\Upsilon", "\\Phi", "X", "\\Psi", "\\Omega", "\\mathit{\\Sigma}", "\\mathit{\\Pi}", "\\mathit{\\Pi}", "\\mathit{\\Delta}", "\\mathit{\\nabla}", "\\mathit{\\int}", "\\mathit{\\pi}", "\\mathit{E}", "\\mathit{e}", "\\mathit{e}", "\\mathit{\\partial}" };
             if (letters.Length != names.Length) {
-                throw new System.InvalidOperationException("Incomplete Unicode name alphabet");
+                throw new InvalidOperationException("Incomplete Unicode name alphabet");
             }
             for (int i = 0; i < names.Length; i++) {
                 map[letters.Substring(i, 1)] = names[i];
             }
-            return new LaTeXUtils.FrozenMap<string, string>(map);
+            return new FrozenMap<string, string>(map);
         }
-        private static LaTeXUtils.ExportFailure error(int index, string reason) {
+        private static ExportFailure error(int index, string reason) {
             // Ordinary syntax failures are built with the limit flag false; resourceLimit is the
             // same with it true.
-            return new LaTeXUtils.ExportFailure(index, reason, false);
+            return new ExportFailure(index, reason, false);
         }
-        private static LaTeXUtils.ExportFailure resourceLimit(int index, string reason) {
-            return new LaTeXUtils.ExportFailure(index, reason, true);
+        private static ExportFailure resourceLimit(int index, string reason) {
+            return new ExportFailure(index, reason, true);
         }
         /// <summary>
         /// Token types treated as function calls. Type id -1 counts only when looksLike is
         /// "function". reconstruct requires every such token to be followed directly by '('.
         /// </summary>
-        private static bool isCall(org.mariuszgromada.math.mxparser.parsertokens.Token token) {
+        private static bool isCall(Token token) {
             int type = token.tokenTypeId;
-            return type == 4 || type == 5 || type == 6 || type == 7 || type == 8 || type == 103 || type == 102 || type == -1 && "function".Equals(token.looksLike);
+            return type == Function1Arg.TYPE_ID || type == Function2Arg.TYPE_ID || type == Function3Arg.TYPE_ID || type == FunctionVariadic.TYPE_ID || type == CalculusOperator.TYPE_ID || type == Function.TYPE_ID || type == RecursiveArgument.TYPE_ID || type == Token.NOT_MATCHED && Token.LOOKS_LIKE_FUNCTION.Equals(token.looksLike);
         }
         /// <summary>
         /// For these calls, each argument is reduced on its own as soon as its separator arrives.
         /// Other calls keep separators inside the part list and reduce all arguments in one pass.
         /// </summary>
-        private static bool hasDetachedArguments(org.mariuszgromada.math.mxparser.parsertokens.Token call) {
+        private static bool hasDetachedArguments(Token call) {
             int type = call.tokenTypeId;
-            return type == 8 || type == 6 && call.tokenId == 1 || type == 7 && call.tokenId == 1;
+            return type == CalculusOperator.TYPE_ID || type == Function3Arg.TYPE_ID && call.tokenId == Function3Arg.IF_ID || type == FunctionVariadic.TYPE_ID && call.tokenId == FunctionVariadic.IFF_ID;
         }
-        private static void requireArgument(LaTeXUtils.Scope scope, int index) {
+        private static void requireArgument(Scope scope, int index) {
             // Rejects an empty argument before a separator or closing parenthesis, as in "f(,x)",
             // "f(x,,y)" or "f(x,)".
             if (scope.parts.Count == 0 || scope.parts[scope.parts.Count - 1].token.isParameterSeparator()) {
-                throw LaTeXUtils.error(index, "empty expression or argument");
+                throw error(index, "empty expression or argument");
             }
         }
         /// <summary>
@@ -550,56 +547,56 @@ namespace org.mariuszgromada.math.mxparser {
         /// and appends the resulting node to the parent as a finished part. Tokens of (20,4) are
         /// skipped entirely.
         /// </summary>
-        internal static LaTeXUtils.Node reconstruct(System.Collections.Generic.List<org.mariuszgromada.math.mxparser.parsertokens.Token> tokens) {
+        internal static Node reconstruct(List<Token> tokens) {
             if (tokens == null) {
-                throw LaTeXUtils.error(-1, "missing token stream");
+                throw error(-1, "missing token stream");
             }
             if (tokens.Count > 100000) {
-                throw LaTeXUtils.resourceLimit(-1, "token budget exceeded");
+                throw resourceLimit(-1, "token budget exceeded");
             }
-            System.Collections.Generic.Stack<LaTeXUtils.Scope> stack = new System.Collections.Generic.Stack<LaTeXUtils.Scope>();
+            Stack<Scope> stack = new Stack<Scope>();
             // The root scope has no call and level -1. Separators and closing parentheses are
             // therefore always rejected at the root.
-            stack.Push(new LaTeXUtils.Scope(null, 0, -1));
+            stack.Push(new Scope(null, 0, -1));
             for (int i = 0; i < tokens.Count; i++) {
-                org.mariuszgromada.math.mxparser.parsertokens.Token token = tokens[i];
-                LaTeXUtils.Scope scope = stack.Peek();
+                Token token = tokens[i];
+                Scope scope = stack.Peek();
                 if (token == null || token.tokenStr == null) {
-                    throw LaTeXUtils.error(i, "incomplete token");
+                    throw error(i, "incomplete token");
                 }
-                if (!(token.tokenTypeId == 20 && token.tokenId == 4)) {
-                    if (LaTeXUtils.isCall(token)) {
+                if (!(token.tokenTypeId == ParserSymbol.TYPE_ID && token.tokenId == ParserSymbol.BLANK_ID)) {
+                    if (isCall(token)) {
                         if (i + 1 >= tokens.Count || !tokens[i + 1].isLeftParenthesis()) {
-                            throw LaTeXUtils.error(i, "function requires an argument list");
+                            throw error(i, "function requires an argument list");
                         }
                         // A push is refused once more than 256 scopes are open, so the stack never
                         // exceeds 257 entries.
                         if (stack.Count > 256) {
-                            throw LaTeXUtils.resourceLimit(i, "nesting budget exceeded");
+                            throw resourceLimit(i, "nesting budget exceeded");
                         }
                         int index = i;
                         i++;
                         // The scope takes the level of the '(' token. Separators and the matching
                         // ')' must carry the same tokenLevel.
-                        stack.Push(new LaTeXUtils.Scope(token, index, tokens[i].tokenLevel));
+                        stack.Push(new Scope(token, index, tokens[i].tokenLevel));
                     }
                     else if (token.isLeftParenthesis()) {
                         if (stack.Count > 256) {
-                            throw LaTeXUtils.resourceLimit(i, "nesting budget exceeded");
+                            throw resourceLimit(i, "nesting budget exceeded");
                         }
-                        stack.Push(new LaTeXUtils.Scope(null, i, token.tokenLevel));
+                        stack.Push(new Scope(null, i, token.tokenLevel));
                     }
                     else if (token.isParameterSeparator()) {
                         if (scope.call == null || token.tokenLevel != scope.level) {
-                            throw LaTeXUtils.error(i, "separator outside an argument list");
+                            throw error(i, "separator outside an argument list");
                         }
-                        if (LaTeXUtils.hasDetachedArguments(scope.call)) {
-                            scope.arguments.Add(LaTeXUtils.reduce(scope.parts, i));
+                        if (hasDetachedArguments(scope.call)) {
+                            scope.arguments.Add(reduce(scope.parts, i));
                             scope.parts.Clear();
                         }
                         else {
-                            LaTeXUtils.requireArgument(scope, i);
-                            scope.parts.Add(new LaTeXUtils.Part(token, i, null));
+                            requireArgument(scope, i);
+                            scope.parts.Add(new Part(token, i, null));
                             scope.separators++;
                         }
                     }
@@ -608,29 +605,29 @@ namespace org.mariuszgromada.math.mxparser {
                             bool isOperator = token.isBinaryOperator() || token.isUnaryLeftOperator() || token.isUnaryRightOperator();
                             // Apart from operators, only numbers, identifiers, type-10 tokens and
                             // type -1 tokens are allowed as parts.
-                            if (!isOperator && !token.isNumber() && !token.isIdentifier() && token.tokenTypeId != 10 && token.tokenTypeId != -1) {
-                                throw LaTeXUtils.error(i, "unknown token type or syntax symbol");
+                            if (!isOperator && !token.isNumber() && !token.isIdentifier() && token.tokenTypeId != Unit.TYPE_ID && token.tokenTypeId != Token.NOT_MATCHED) {
+                                throw error(i, "unknown token type or syntax symbol");
                             }
                             // Operands start as childless ATOM nodes. Operators keep a null node
                             // until reduce fills it in.
-                            scope.parts.Add(new LaTeXUtils.Part(token, i, isOperator ? null : new LaTeXUtils.Node(token, i, LaTeXUtils.Form.ATOM, new LaTeXUtils.Node[0])));
+                            scope.parts.Add(new Part(token, i, isOperator ? null : new Node(token, i, Form.ATOM, new Node[0])));
                             continue;
                         }
                         if (stack.Count == 1 || token.tokenLevel != scope.level) {
-                            throw LaTeXUtils.error(i, "unmatched closing parenthesis");
+                            throw error(i, "unmatched closing parenthesis");
                         }
-                        LaTeXUtils.Node node;
+                        Node node;
                         if (scope.call != null) {
                             // Non-detached call: reduce stops at 2*separators+1 parts, then the
                             // chain is walked taking every other part. Example "f(a+b, c)": parts
                             // a + b SEP c, target 3, '+' fires, and the walk collects a+b and then
                             // c.
                             if (scope.separators > 0) {
-                                LaTeXUtils.requireArgument(scope, i);
-                                LaTeXUtils.Part part = LaTeXUtils.reduce(scope.parts, i, scope.separators);
+                                requireArgument(scope, i);
+                                Part part = reduce(scope.parts, i, scope.separators);
                                 while (part != null) {
                                     if (part.node == null) {
-                                        throw LaTeXUtils.error(part.index, "missing operand or adjacent expressions");
+                                        throw error(part.index, "missing operand or adjacent expressions");
                                     }
                                     scope.arguments.Add(part.node);
                                     // next.next skips the separator between two arguments.
@@ -638,26 +635,26 @@ namespace org.mariuszgromada.math.mxparser {
                                 }
                             }
                             else if (scope.parts.Count != 0 || scope.arguments.Count != 0) {
-                                scope.arguments.Add(LaTeXUtils.reduce(scope.parts, i));
+                                scope.arguments.Add(reduce(scope.parts, i));
                             }
-                            node = new LaTeXUtils.Node(scope.call, scope.index, LaTeXUtils.Form.CALL, scope.arguments);
+                            node = new Node(scope.call, scope.index, Form.CALL, scope.arguments);
                         }
                         else {
                             // A plain parenthesis leaves no node of its own: "(a)" becomes just a,
                             // and "()" fails as an empty expression.
-                            node = LaTeXUtils.reduce(scope.parts, i);
+                            node = reduce(scope.parts, i);
                         }
                         stack.Pop();
-                        stack.Peek().parts.Add(new LaTeXUtils.Part(node.token, node.index, node));
+                        stack.Peek().parts.Add(new Part(node.token, node.index, node));
                     }
                 }
             }
             if (stack.Count != 1) {
-                throw LaTeXUtils.error(stack.Peek().index, "unclosed parenthesis");
+                throw error(stack.Peek().index, "unclosed parenthesis");
             }
             // Errors at the root are reported with tokens.Count as the index, one past the last
             // token.
-            return (stack.Peek().parts.Count == 0) ? null : LaTeXUtils.reduce(stack.Peek().parts, tokens.Count);
+            return (stack.Peek().parts.Count == 0) ? null : reduce(stack.Peek().parts, tokens.Count);
         }
         /// <summary>
         /// Unary-left operators and signs are ready once their right neighbour is finished, and
@@ -665,13 +662,13 @@ namespace org.mariuszgromada.math.mxparser {
         /// finished is also ready, which is how binary operators, and signs used as binary, become
         /// ready.
         /// </summary>
-        private static bool ready(LaTeXUtils.Part part) {
+        private static bool ready(Part part) {
             bool hasPrevious = part.previous != null && part.previous.node != null;
             bool hasNext = part.next != null && part.next.node != null;
-            return ((!part.token.isUnaryLeftOperator() && !LaTeXUtils.isSign(part.token)) ? (part.token.isUnaryRightOperator() && hasPrevious) : hasNext) || (hasPrevious && hasNext);
+            return ((!part.token.isUnaryLeftOperator() && !isSign(part.token)) ? (part.token.isUnaryRightOperator() && hasPrevious) : hasNext) || (hasPrevious && hasNext);
         }
         //Every offer advances the part's version, so stale candidates cannot fire.
-        private static void offer(LaTeXUtils.CandidateQueue candidates, LaTeXUtils.Part part, LaTeXUtils.Part lastPower) {
+        private static void offer(CandidateQueue candidates, Part part, Part lastPower) {
             // Removed parts, parts that are already finished, and separators are never queued.
             if (part == null || part.removed || part.node != null || part.token.isParameterSeparator()) {
                 return;
@@ -682,30 +679,30 @@ namespace org.mariuszgromada.math.mxparser {
             if (!ready(part)) {
                 return;
             }
-            LaTeXUtils.Binding binding = LaTeXUtils.binding(part.token, part.index);
+            Binding binding = LaTeXUtils.binding(part.token, part.index);
             // Only the rightmost pending power may be queued. This makes powers reduce right to
             // left: in "a^b^c" the second '^' fires first, giving a^(b^c).
-            if (binding == LaTeXUtils.Binding.POWER && part != lastPower) {
+            if (binding == Binding.POWER && part != lastPower) {
                 return;
             }
             // A sign directly after the rightmost pending power, as in "a^-b", is ranked by
             // POWER_SIGN instead of SUM. The power itself cannot fire until that sign has produced
             // its right operand.
-            if (binding == LaTeXUtils.Binding.SUM && lastPower != null && part.previous == lastPower) {
-                binding = LaTeXUtils.Binding.POWER_SIGN;
+            if (binding == Binding.SUM && lastPower != null && part.previous == lastPower) {
+                binding = Binding.POWER_SIGN;
             }
             // An operator whose right operand is followed by a pending operator that binds tighter
             // waits: that operator takes the operand first, and its firing offers this part again.
-            LaTeXUtils.Part waiting = (part.next == null || part.next.node == null) ? null : part.next.next;
+            Part waiting = (part.next == null || part.next.node == null) ? null : part.next.next;
             if (waiting != null && waiting.node == null && !waiting.token.isParameterSeparator() && LaTeXUtils.binding(waiting.token, waiting.index) < binding) {
                 return;
             }
-            candidates.Add(new LaTeXUtils.Candidate(part, binding));
+            candidates.Add(new Candidate(part, binding));
         }
         /// <summary>
         /// Reduces a scope to one part and returns its node.
         /// </summary>
-        private static LaTeXUtils.Node reduce(System.Collections.Generic.List<LaTeXUtils.Part> parts, int index) {
+        private static Node reduce(List<Part> parts, int index) {
             return reduce(parts, index, 0).node;
         }
         /// <summary>
@@ -715,80 +712,80 @@ namespace org.mariuszgromada.math.mxparser {
         /// right-associative tokens, which go right to left. An operator is not queued while a
         /// tighter operator after its right operand is still pending.
         /// </summary>
-        private static LaTeXUtils.Part reduce(System.Collections.Generic.List<LaTeXUtils.Part> parts, int index, int separators) {
+        private static Part reduce(List<Part> parts, int index, int separators) {
             if (parts.Count == 0) {
-                throw LaTeXUtils.error(index, "empty expression or argument");
+                throw error(index, "empty expression or argument");
             }
-            LaTeXUtils.CandidateQueue candidateQueue = new LaTeXUtils.CandidateQueue(delegate (LaTeXUtils.Candidate a, LaTeXUtils.Candidate b) {
+            CandidateQueue candidateQueue = new CandidateQueue(delegate (Candidate a, Candidate b) {
                 int order = a.priority.CompareTo(b.priority);
-                return (order != 0) ? order : ((!LaTeXUtils.rightAssociative(a.part.token)) ? a.part.index.CompareTo(b.part.index) : b.part.index.CompareTo(a.part.index));
+                return (order != 0) ? order : ((!rightAssociative(a.part.token)) ? a.part.index.CompareTo(b.part.index) : b.part.index.CompareTo(a.part.index));
             });
             int lastPowerIndex = -1;
             for (int i = 0; i < parts.Count; i++) {
-                LaTeXUtils.Part part = parts[i];
+                Part part = parts[i];
                 part.previous = ((i == 0) ? null : parts[i - 1]);
                 part.next = ((i + 1 == parts.Count) ? null : parts[i + 1]);
-                if (LaTeXUtils.isPendingPower(part)) {
+                if (isPendingPower(part)) {
                     lastPowerIndex = i;
                 }
             }
-            LaTeXUtils.Part lastPower = (lastPowerIndex < 0) ? null : parts[lastPowerIndex];
-            foreach (LaTeXUtils.Part part in parts) {
-                LaTeXUtils.offer(candidateQueue, part, lastPower);
+            Part lastPower = (lastPowerIndex < 0) ? null : parts[lastPowerIndex];
+            foreach (Part part in parts) {
+                offer(candidateQueue, part, lastPower);
             }
-            LaTeXUtils.Part first = parts[0];
+            Part first = parts[0];
             int remaining = parts.Count;
             // Separators are never consumed, so a list with s separators ends with s+1 arguments
             // and s separators between them.
             int target = 2 * separators + 1;
             while (remaining > target || first.node == null) {
-                LaTeXUtils.Candidate candidate = candidateQueue.poll();
+                Candidate candidate = candidateQueue.poll();
                 if (candidate == null) {
                     // The queue is empty but the expression is unfinished. The walk skips whole
                     // finished arguments, then moves right within the current one until it meets
                     // an unfinished part or the end. "a +" reports the '+', and "a b" reports b.
-                    LaTeXUtils.Part failing = first;
+                    Part failing = first;
                     while (failing.node != null && failing.next != null && failing.next.token.isParameterSeparator()) {
                         failing = failing.next.next;
                     }
                     while (failing.node != null && failing.next != null && !failing.next.token.isParameterSeparator()) {
                         failing = failing.next;
                     }
-                    throw LaTeXUtils.error(failing.index, "missing operand or adjacent expressions");
+                    throw error(failing.index, "missing operand or adjacent expressions");
                 }
-                LaTeXUtils.Part op = candidate.part;
+                Part op = candidate.part;
                 // A candidate is skipped when its part was absorbed as an operand, has already
                 // fired, or was offered again since the candidate was made.
                 if (!op.removed && op.node == null && candidate.version == op.version) {
                     bool hasPrevious = op.previous != null && op.previous.node != null;
-                    LaTeXUtils.Form form;
+                    Form form;
                     // Unary-left operators always form a PREFIX node, and so does a sign with no
                     // finished left neighbour, as in "-a" or the second sign of "a*-b". Otherwise
                     // unary-right operators are POSTFIX and the rest are BINARY.
-                    if (!op.token.isUnaryLeftOperator() && (!LaTeXUtils.isSign(op.token) || hasPrevious)) {
-                        form = (op.token.isUnaryRightOperator() ? LaTeXUtils.Form.POSTFIX : LaTeXUtils.Form.BINARY);
+                    if (!op.token.isUnaryLeftOperator() && (!isSign(op.token) || hasPrevious)) {
+                        form = (op.token.isUnaryRightOperator() ? Form.POSTFIX : Form.BINARY);
                     }
                     else {
-                        form = LaTeXUtils.Form.PREFIX;
+                        form = Form.PREFIX;
                     }
-                    System.Collections.Generic.List<LaTeXUtils.Node> operands = new System.Collections.Generic.List<LaTeXUtils.Node>();
-                    LaTeXUtils.Part before = op.previous;
-                    LaTeXUtils.Part after = op.next;
+                    List<Node> operands = new List<Node>();
+                    Part before = op.previous;
+                    Part after = op.next;
                     // Operands are taken left first. Each is marked removed, which drops its own
                     // queued candidates, and is unlinked by joining op to the outer neighbours.
-                    if (form != LaTeXUtils.Form.PREFIX) {
+                    if (form != Form.PREFIX) {
                         operands.Add(before.node);
                         before.removed = true;
                         before = before.previous;
                         remaining--;
                     }
-                    if (form != LaTeXUtils.Form.POSTFIX) {
+                    if (form != Form.POSTFIX) {
                         operands.Add(after.node);
                         after.removed = true;
                         after = after.next;
                         remaining--;
                     }
-                    op.node = new LaTeXUtils.Node(op.token, op.index, form, operands);
+                    op.node = new Node(op.token, op.index, form, operands);
                     op.previous = before;
                     op.next = after;
                     // With no part left on its left, op becomes the new head of the chain.
@@ -809,113 +806,113 @@ namespace org.mariuszgromada.math.mxparser {
                         do {
                             lastPowerIndex--;
                         }
-                        while (lastPowerIndex >= 0 && !LaTeXUtils.isPendingPower(parts[lastPowerIndex]));
+                        while (lastPowerIndex >= 0 && !isPendingPower(parts[lastPowerIndex]));
                         lastPower = ((lastPowerIndex < 0) ? null : parts[lastPowerIndex]);
                         if (lastPower != null && lastPower != before) {
-                            LaTeXUtils.offer(candidateQueue, lastPower, lastPower);
-                            if (lastPower.next != null && lastPower.next != before && LaTeXUtils.isSign(lastPower.next.token)) {
-                                LaTeXUtils.offer(candidateQueue, lastPower.next, lastPower);
+                            offer(candidateQueue, lastPower, lastPower);
+                            if (lastPower.next != null && lastPower.next != before && isSign(lastPower.next.token)) {
+                                offer(candidateQueue, lastPower.next, lastPower);
                             }
                         }
                     }
                     // Both new neighbours may have just become ready, now that op is a finished
                     // node.
-                    LaTeXUtils.offer(candidateQueue, before, lastPower);
-                    LaTeXUtils.offer(candidateQueue, after, lastPower);
+                    offer(candidateQueue, before, lastPower);
+                    offer(candidateQueue, after, lastPower);
                 }
             }
             // With a target of 1 the head is the whole expression; with separators it starts the
             // argument chain.
             return first;
         }
-        private static bool isPendingPower(LaTeXUtils.Part part) {
+        private static bool isPendingPower(Part part) {
             // An unfinished (1,5) operator, the token binding classes as POWER.
-            return part.node == null && part.token.tokenTypeId == 1 && part.token.tokenId == 5;
+            return part.node == null && part.token.tokenTypeId == Operator.TYPE_ID && part.token.tokenId == Operator.POWER_ID;
         }
-        private static bool isSign(org.mariuszgromada.math.mxparser.parsertokens.Token t) {
+        private static bool isSign(Token t) {
             // The two operators binding classes as SUM, which may also act as a prefix.
-            return t.tokenTypeId == 1 && (t.tokenId == 1 || t.tokenId == 2);
+            return t.tokenTypeId == Operator.TYPE_ID && (t.tokenId == Operator.PLUS_ID || t.tokenId == Operator.MINUS_ID);
         }
-        private static bool rightAssociative(org.mariuszgromada.math.mxparser.parsertokens.Token t) {
+        private static bool rightAssociative(Token t) {
             // The POWER (1,5) and TETRATION (1,9) operators group right to left.
-            return t.tokenTypeId == 1 && (t.tokenId == 5 || t.tokenId == 9);
+            return t.tokenTypeId == Operator.TYPE_ID && (t.tokenId == Operator.POWER_ID || t.tokenId == Operator.TETRATION_ID);
         }
         /// <summary>
         /// Maps an operator token to its binding class. Unknown ids of types 1 and 3 throw with the
         /// token's index. Type 2 never throws: ids not listed become IMPLICATION. Type 11 id 1 is
         /// BIT_COMPLEMENT and every other type-11 id is BIT_BINARY. All other types throw.
         /// </summary>
-        private static LaTeXUtils.Binding binding(org.mariuszgromada.math.mxparser.parsertokens.Token t, int index) {
+        private static Binding binding(Token t, int index) {
             int tokenId = t.tokenId;
-            if (t.tokenTypeId == 1) {
+            if (t.tokenTypeId == Operator.TYPE_ID) {
                 switch (tokenId) {
-                    case 1:
-                    case 2:
-                        return LaTeXUtils.Binding.SUM;
-                    case 3:
-                    case 4:
-                    case 13:
-                        return LaTeXUtils.Binding.PRODUCT;
-                    case 5:
-                        return LaTeXUtils.Binding.POWER;
-                    case 6:
-                        return LaTeXUtils.Binding.FACTORIAL;
-                    case 7:
-                        return LaTeXUtils.Binding.REMAINDER;
-                    case 8:
-                        return LaTeXUtils.Binding.PERCENT;
-                    case 9:
-                        return LaTeXUtils.Binding.TETRATION;
-                    case 10:
-                    case 11:
-                    case 12:
-                        return LaTeXUtils.Binding.ROOT;
-                    case 14:
-                        return LaTeXUtils.Binding.NAN_COALESCE;
+                    case Operator.PLUS_ID:
+                    case Operator.MINUS_ID:
+                        return Binding.SUM;
+                    case Operator.MULTIPLY_ID:
+                    case Operator.DIVIDE_ID:
+                    case Operator.DIVIDE_QUOTIENT_ID:
+                        return Binding.PRODUCT;
+                    case Operator.POWER_ID:
+                        return Binding.POWER;
+                    case Operator.FACT_ID:
+                        return Binding.FACTORIAL;
+                    case Operator.MOD_ID:
+                        return Binding.REMAINDER;
+                    case Operator.PERC_ID:
+                        return Binding.PERCENT;
+                    case Operator.TETRATION_ID:
+                        return Binding.TETRATION;
+                    case Operator.SQUARE_ROOT_ID:
+                    case Operator.CUBE_ROOT_ID:
+                    case Operator.FOURTH_ROOT_ID:
+                        return Binding.ROOT;
+                    case Operator.NAN_COALESCE_ID:
+                        return Binding.NAN_COALESCE;
                     default:
-                        throw LaTeXUtils.error(index, "unknown arithmetic operator");
+                        throw error(index, "unknown arithmetic operator");
                 }
             }
-            if (t.tokenTypeId == 3) {
+            if (t.tokenTypeId == BinaryRelation.TYPE_ID) {
                 switch (tokenId) {
-                    case 1:
-                        return LaTeXUtils.Binding.EQUAL;
-                    case 2:
-                        return LaTeXUtils.Binding.NOT_EQUAL;
-                    case 3:
-                        return LaTeXUtils.Binding.LESS;
-                    case 4:
-                        return LaTeXUtils.Binding.GREATER;
-                    case 5:
-                        return LaTeXUtils.Binding.LESS_EQUAL;
-                    case 6:
-                        return LaTeXUtils.Binding.GREATER_EQUAL;
+                    case BinaryRelation.EQ_ID:
+                        return Binding.EQUAL;
+                    case BinaryRelation.NEQ_ID:
+                        return Binding.NOT_EQUAL;
+                    case BinaryRelation.LT_ID:
+                        return Binding.LESS;
+                    case BinaryRelation.GT_ID:
+                        return Binding.GREATER;
+                    case BinaryRelation.LEQ_ID:
+                        return Binding.LESS_EQUAL;
+                    case BinaryRelation.GEQ_ID:
+                        return Binding.GREATER_EQUAL;
                     default:
-                        throw LaTeXUtils.error(index, "unknown relation");
+                        throw error(index, "unknown relation");
                 }
             }
             else {
-                if (t.tokenTypeId == 2) {
-                    if (tokenId == 11) {
-                        return LaTeXUtils.Binding.NEGATION;
+                if (t.tokenTypeId == BooleanOperator.TYPE_ID) {
+                    if (tokenId == BooleanOperator.NEG_ID) {
+                        return Binding.NEGATION;
                     }
-                    if (tokenId == 1 || tokenId == 2) {
-                        return LaTeXUtils.Binding.CONJUNCTION;
+                    if (tokenId == BooleanOperator.AND_ID || tokenId == BooleanOperator.NAND_ID) {
+                        return Binding.CONJUNCTION;
                     }
-                    if (tokenId == 3 || tokenId == 4 || tokenId == 5) {
-                        return LaTeXUtils.Binding.DISJUNCTION;
+                    if (tokenId == BooleanOperator.OR_ID || tokenId == BooleanOperator.NOR_ID || tokenId == BooleanOperator.XOR_ID) {
+                        return Binding.DISJUNCTION;
                     }
-                    return LaTeXUtils.Binding.IMPLICATION;
+                    return Binding.IMPLICATION;
                 }
                 else {
-                    if (t.tokenTypeId == 11) {
-                        return (tokenId != 1) ? LaTeXUtils.Binding.BIT_BINARY : LaTeXUtils.Binding.BIT_COMPLEMENT;
+                    if (t.tokenTypeId == BitwiseOperator.TYPE_ID) {
+                        return (tokenId != BitwiseOperator.COMPL_ID) ? Binding.BIT_BINARY : Binding.BIT_COMPLEMENT;
                     }
-                    throw LaTeXUtils.error(index, "unknown operator");
+                    throw error(index, "unknown operator");
                 }
             }
         }
-        private static object removeLast(System.Collections.Generic.List<object> output) {
+        private static object removeLast(List<object> output) {
             // Pops the final element; on an empty list the index -1 makes the List indexer throw
             // ArgumentOutOfRangeException.
             int index = output.Count - 1;
@@ -926,12 +923,12 @@ namespace org.mariuszgromada.math.mxparser {
         private static bool matches(string value, string pattern) {
             // The pattern is anchored with \A and \z, so the whole value must match, and a
             // trailing newline is not accepted.
-            return System.Text.RegularExpressions.Regex.IsMatch(value, "\\A(?:" + pattern + ")\\z");
+            return Regex.IsMatch(value, "\\A(?:" + pattern + ")\\z");
         }
         //Reverse map: LaTeX command text back to its Unicode name.
-        private static LaTeXUtils.FrozenMap<string, string> invertUnicodeNames() {
-            System.Collections.Generic.Dictionary<string, string> map = new System.Collections.Generic.Dictionary<string, string>();
-            foreach (KeyValuePair<string, string> entry in LaTeXUtils.UNICODE_NAMES.entries()) {
+        private static FrozenMap<string, string> invertUnicodeNames() {
+            Dictionary<string, string> map = new Dictionary<string, string>();
+            foreach (KeyValuePair<string, string> entry in UNICODE_NAMES.entries()) {
                 string value = entry.Value;
                 // Only plain command values, those starting with a backslash and containing no
                 // brace, are inverted. Plain letters like "A" and \mathit{...} entries are left
@@ -940,33 +937,33 @@ namespace org.mariuszgromada.math.mxparser {
                     map[value] = entry.Key;
                 }
             }
-            return new LaTeXUtils.FrozenMap<string, string>(map);
+            return new FrozenMap<string, string>(map);
         }
         private static string greekSymbol(string token) {
-            return LaTeXUtils.GREEK_SYMBOLS.get(token);
+            return GREEK_SYMBOLS.get(token);
         }
         /// <summary>
         /// Either an ASCII identifier starting with a letter or underscore, or exactly one of the
         /// listed symbols, which are the same set as makeUnicodeNames' letters. A run of several
         /// such symbols is rejected.
         /// </summary>
-        private static readonly System.Text.RegularExpressions.Regex NAME = new System.Text.RegularExpressions.Regex("\\A(?:([a-zA-Z_][a-zA-Z0-9_]*|(α|β|γ|δ|ε|ζ|η|θ|ι|κ|λ|μ|ν|ξ|ο|π|ρ|ς|σ|τ|υ|φ|χ|ψ|ω|Α|Β|Γ|Δ|Ε|Ζ|Η|Θ|Ι|Κ|Λ|Μ|Ν|Ξ|Ο|Π|Ρ|Σ|Τ|Υ|Φ|Χ|Ψ|Ω|∑|∏|ℿ|∆|∇|∫|ℼ|ℇ|ⅇ|ℯ|∂)))\\z");
+        private static readonly Regex NAME = new Regex("\\A(?:([a-zA-Z_][a-zA-Z0-9_]*|(α|β|γ|δ|ε|ζ|η|θ|ι|κ|λ|μ|ν|ξ|ο|π|ρ|ς|σ|τ|υ|φ|χ|ψ|ω|Α|Β|Γ|Δ|Ε|Ζ|Η|Θ|Ι|Κ|Λ|Μ|Ν|Ξ|Ο|Π|Ρ|Σ|Τ|Υ|Φ|Χ|Ψ|Ω|∑|∏|ℿ|∆|∇|∫|ℼ|ℇ|ⅇ|ℯ|∂)))\\z");
         /// <summary>
         /// An optional sign, then digits with an optional fraction or a bare fraction like ".5",
         /// then an optional exponent with at least one digit. "5." is rejected because a digit must
         /// follow the point.
         /// </summary>
-        private static readonly System.Text.RegularExpressions.Regex DECIMAL = new System.Text.RegularExpressions.Regex("\\A(?:[+-]?(([0-9]([0-9])*)?\\.[0-9]([0-9])*|[0-9]([0-9])*)([eE][+-]?[0-9]([0-9])*)?)\\z");
+        private static readonly Regex DECIMAL = new Regex("\\A(?:[+-]?(([0-9]([0-9])*)?\\.[0-9]([0-9])*|[0-9]([0-9])*)([eE][+-]?[0-9]([0-9])*)?)\\z");
         /// <summary>
         /// An optional sign, then two or three digit groups joined by underscores.
         /// </summary>
-        private static readonly System.Text.RegularExpressions.Regex FRACTION = new System.Text.RegularExpressions.Regex("\\A(?:[+-]?([0-9]([0-9])*_)?[0-9]([0-9])*_[0-9]([0-9])*)\\z");
-        private static readonly LaTeXUtils.FrozenMap<long, LaTeXUtils.Rule> RULES = makeRules();
-        private static readonly LaTeXUtils.FrozenMap<string, string> UNICODE_NAMES = makeUnicodeNames();
+        private static readonly Regex FRACTION = new Regex("\\A(?:[+-]?([0-9]([0-9])*_)?[0-9]([0-9])*_[0-9]([0-9])*)\\z");
+        private static readonly FrozenMap<long, Rule> RULES = makeRules();
+        private static readonly FrozenMap<string, string> UNICODE_NAMES = makeUnicodeNames();
         /// <summary>
         /// Static initialisers in one file run in declaration order, so UNICODE_NAMES is ready
         /// before invertUnicodeNames reads it here.
         /// </summary>
-        private static readonly LaTeXUtils.FrozenMap<string, string> GREEK_SYMBOLS = invertUnicodeNames();
+        private static readonly FrozenMap<string, string> GREEK_SYMBOLS = invertUnicodeNames();
     }
 }
