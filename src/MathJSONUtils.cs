@@ -17,14 +17,9 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;
-using org.mariuszgromada.math.mxparser;
-using org.mariuszgromada.math.mxparser.mathcollection;
 using org.mariuszgromada.math.mxparser.parsertokens;
 using static org.mariuszgromada.math.mxparser.StringModel;
 using static org.mariuszgromada.math.mxparser.MathJSONUtils.Codec;
-using Exception = System.Exception;
-using Math = System.Math;
-using OverflowException = System.OverflowException;
 
 namespace org.mariuszgromada.math.mxparser {
 /// <summary>
@@ -384,9 +379,9 @@ internal static class Codec {
                 if (!isArray) {
                     // Each '~' or '/' in a key renders as two characters, so each one takes one
                     // more unit of room.
-                    for (int character = 0; character < suffix; character++) {
-                        char key_character = key[character];
-                        if (key_character == '~' || key_character == '/') {
+                    for (int position = 0; position < suffix; position++) {
+                        char character = key[position];
+                        if (character == '~' || character == '/') {
                             if (--remaining < 0) throw pathLimit(current.path);
                         }
                     }
@@ -404,7 +399,7 @@ internal static class Codec {
                 }
                 // Checked before parsing the child, so any value, scalar or container, nested
                 // inside a container that is already MAX_DEPTH deep fails.
-                if (stack.Count >= MAX_DEPTH) throw new ConversionFailure(RESOURCE_LIMIT, childPath.render(), this.index, formatMessage(STRING_RESOURCES.MATHJSON_RESOURCE_LIMIT, MAX_DEPTH));
+                if (stack.Count >= MAX_DEPTH) throw new ConversionFailure(RESOURCE_LIMIT, childPath.render(), index, formatMessage(STRING_RESOURCES.MATHJSON_RESOURCE_LIMIT, MAX_DEPTH));
                 Value child = value(childPath);
                 if (isArray) {
                     current.array.Add(child);
@@ -644,7 +639,7 @@ internal sealed class Input {
     /// character from the native list. Symbols such as ∑ match NATIVE_NAME but fail NAME.
     /// </summary>
     private static readonly Regex NAME = wholePattern("[A-Za-z_][A-Za-z0-9_]*|\\p{IsGreek}");
-    private static readonly Regex NATIVE_NAME = wholePattern("([a-zA-Z_][a-zA-Z0-9_]*|(α|β|γ|δ|ε|ζ|η|θ|ι|κ|λ|μ|ν|ξ|ο|π|ρ|ς|σ|τ|υ|φ|χ|ψ|ω|Α|Β|Γ|Δ|Ε|Ζ|Η|Θ|Ι|Κ|Λ|Μ|Ν|Ξ|Ο|Π|Ρ|Σ|Τ|Υ|Φ|Χ|Ψ|Ω|∑|∏|ℿ|∆|∇|∫|ℼ|ℇ|ⅇ|ℯ|∂))");
+    private static readonly Regex NATIVE_NAME = wholePattern(NATIVE_NAME_PATTERN);
 
     private readonly Budget budget;
 
@@ -806,43 +801,43 @@ internal static class Tree {
         /// </summary>
         private static readonly List<Operation> VALUES = new List<Operation>();
 
-        internal static readonly Operation ADD = new Operation(Code.ADD, "Add", "+", 2, 1, 1);
-        internal static readonly Operation SUBTRACT = new Operation(Code.SUBTRACT, "Subtract", "-", 2, 1, 2);
+        internal static readonly Operation ADD = new Operation(Code.ADD, "Add", "+", 2, TYPE_OPERATOR, Operator.PLUS_ID);
+        internal static readonly Operation SUBTRACT = new Operation(Code.SUBTRACT, "Subtract", "-", 2, TYPE_OPERATOR, Operator.MINUS_ID);
         /// <summary>
         /// Type -1 keeps Negate out of BY_TOKEN. The tokenizer produces it from a unary '-', and
         /// bindSpellings spells it with Subtract's token.
         /// </summary>
         internal static readonly Operation NEGATE = new Operation(Code.NEGATE, "Negate", "-", 1, -1, -1);
-        internal static readonly Operation MULTIPLY = new Operation(Code.MULTIPLY, "Multiply", "*", 2, 1, 3);
-        internal static readonly Operation DIVIDE = new Operation(Code.DIVIDE, "Divide", "/", 2, 1, 4);
-        internal static readonly Operation POWER = new Operation(Code.POWER, "Power", "^", 2, 1, 5);
-        internal static readonly Operation TETRATION = new Operation(Code.TETRATION, "MxParserTetration", "^^", 2, 1, 9);
-        internal static readonly Operation FACTORIAL = new Operation(Code.FACTORIAL, "Factorial", "!", 1, 1, 6);
-        internal static readonly Operation ABS = new Operation(Code.ABS, "Abs", "abs", 1, 4, 24);
-        internal static readonly Operation SQRT = new Operation(Code.SQRT, "Sqrt", "sqrt", 1, 4, 16);
-        internal static readonly Operation FLOOR = new Operation(Code.FLOOR, "Floor", "floor", 1, 4, 26);
-        internal static readonly Operation CEIL = new Operation(Code.CEIL, "Ceil", "ceil", 1, 4, 27);
-        internal static readonly Operation SIN = new Operation(Code.SIN, "Sin", "sin", 1, 4, 1);
-        internal static readonly Operation COS = new Operation(Code.COS, "Cos", "cos", 1, 4, 2);
-        internal static readonly Operation TAN = new Operation(Code.TAN, "Tan", "tan", 1, 4, 3);
-        internal static readonly Operation RAD = new Operation(Code.RAD, "Degrees", "rad", 1, 4, 14);
-        internal static readonly Operation DEG = new Operation(Code.DEG, "MxParserToDegrees", "deg", 1, 4, 23);
-        internal static readonly Operation EXP = new Operation(Code.EXP, "Exp", "exp", 1, 4, 15);
-        internal static readonly Operation GAMMA = new Operation(Code.GAMMA, "Gamma", "Gamma", 1, 4, 57);
-        internal static readonly Operation MIN = new Operation(Code.MIN, "Min", "min", -1, 7, 2);
-        internal static readonly Operation MAX = new Operation(Code.MAX, "Max", "max", -1, 7, 3);
-        internal static readonly Operation LN = new Operation(Code.LN, "Ln", "ln", 1, 4, 11);
-        internal static readonly Operation LOG = new Operation(Code.LOG, "Log", "log", 2, 5, 1);
-        internal static readonly Operation ROOT = new Operation(Code.ROOT, "Root", "root", 2, 5, 20);
-        internal static readonly Operation NOT_EQUAL = new Operation(Code.NOT_EQUAL, "NotEqual", "!=", 2, 3, 2);
-        internal static readonly Operation EQUAL = new Operation(Code.EQUAL, "Equal", "=", 2, 3, 1);
-        internal static readonly Operation LESS = new Operation(Code.LESS, "Less", "<", 2, 3, 3);
-        internal static readonly Operation GREATER = new Operation(Code.GREATER, "Greater", ">", 2, 3, 4);
-        internal static readonly Operation LESS_EQUAL = new Operation(Code.LESS_EQUAL, "LessEqual", "<=", 2, 3, 5);
-        internal static readonly Operation GREATER_EQUAL = new Operation(Code.GREATER_EQUAL, "GreaterEqual", ">=", 2, 3, 6);
-        internal static readonly Operation IF = new Operation(Code.IF, "If", "if", 3, 6, 1);
-        internal static readonly Operation SUM = new Operation(Code.SUM, "Sum", "sum", 4, 8, 1);
-        internal static readonly Operation PRODUCT = new Operation(Code.PRODUCT, "Product", "prod", 4, 8, 3);
+        internal static readonly Operation MULTIPLY = new Operation(Code.MULTIPLY, "Multiply", "*", 2, TYPE_OPERATOR, Operator.MULTIPLY_ID);
+        internal static readonly Operation DIVIDE = new Operation(Code.DIVIDE, "Divide", "/", 2, TYPE_OPERATOR, Operator.DIVIDE_ID);
+        internal static readonly Operation POWER = new Operation(Code.POWER, "Power", "^", 2, TYPE_OPERATOR, Operator.POWER_ID);
+        internal static readonly Operation TETRATION = new Operation(Code.TETRATION, "MxParserTetration", "^^", 2, TYPE_OPERATOR, Operator.TETRATION_ID);
+        internal static readonly Operation FACTORIAL = new Operation(Code.FACTORIAL, "Factorial", "!", 1, TYPE_OPERATOR, Operator.FACT_ID);
+        internal static readonly Operation ABS = new Operation(Code.ABS, "Abs", "abs", 1, TYPE_FUNCTION_1_ARG, Function1Arg.ABS_ID);
+        internal static readonly Operation SQRT = new Operation(Code.SQRT, "Sqrt", "sqrt", 1, TYPE_FUNCTION_1_ARG, Function1Arg.SQRT_ID);
+        internal static readonly Operation FLOOR = new Operation(Code.FLOOR, "Floor", "floor", 1, TYPE_FUNCTION_1_ARG, Function1Arg.FLOOR_ID);
+        internal static readonly Operation CEIL = new Operation(Code.CEIL, "Ceil", "ceil", 1, TYPE_FUNCTION_1_ARG, Function1Arg.CEIL_ID);
+        internal static readonly Operation SIN = new Operation(Code.SIN, "Sin", "sin", 1, TYPE_FUNCTION_1_ARG, Function1Arg.SIN_ID);
+        internal static readonly Operation COS = new Operation(Code.COS, "Cos", "cos", 1, TYPE_FUNCTION_1_ARG, Function1Arg.COS_ID);
+        internal static readonly Operation TAN = new Operation(Code.TAN, "Tan", "tan", 1, TYPE_FUNCTION_1_ARG, Function1Arg.TAN_ID);
+        internal static readonly Operation RAD = new Operation(Code.RAD, "Degrees", "rad", 1, TYPE_FUNCTION_1_ARG, Function1Arg.RAD_ID);
+        internal static readonly Operation DEG = new Operation(Code.DEG, "MxParserToDegrees", "deg", 1, TYPE_FUNCTION_1_ARG, Function1Arg.DEG_ID);
+        internal static readonly Operation EXP = new Operation(Code.EXP, "Exp", "exp", 1, TYPE_FUNCTION_1_ARG, Function1Arg.EXP_ID);
+        internal static readonly Operation GAMMA = new Operation(Code.GAMMA, "Gamma", "Gamma", 1, TYPE_FUNCTION_1_ARG, Function1Arg.GAMMA_ID);
+        internal static readonly Operation MIN = new Operation(Code.MIN, "Min", "min", -1, TYPE_FUNCTION_VARIADIC, FunctionVariadic.MIN_ID);
+        internal static readonly Operation MAX = new Operation(Code.MAX, "Max", "max", -1, TYPE_FUNCTION_VARIADIC, FunctionVariadic.MAX_ID);
+        internal static readonly Operation LN = new Operation(Code.LN, "Ln", "ln", 1, TYPE_FUNCTION_1_ARG, Function1Arg.LN_ID);
+        internal static readonly Operation LOG = new Operation(Code.LOG, "Log", "log", 2, TYPE_FUNCTION_2_ARG, Function2Arg.LOG_ID);
+        internal static readonly Operation ROOT = new Operation(Code.ROOT, "Root", "root", 2, TYPE_FUNCTION_2_ARG, Function2Arg.ROOT_ID);
+        internal static readonly Operation NOT_EQUAL = new Operation(Code.NOT_EQUAL, "NotEqual", "!=", 2, TYPE_BINARY_RELATION, BinaryRelation.NEQ_ID);
+        internal static readonly Operation EQUAL = new Operation(Code.EQUAL, "Equal", "=", 2, TYPE_BINARY_RELATION, BinaryRelation.EQ_ID);
+        internal static readonly Operation LESS = new Operation(Code.LESS, "Less", "<", 2, TYPE_BINARY_RELATION, BinaryRelation.LT_ID);
+        internal static readonly Operation GREATER = new Operation(Code.GREATER, "Greater", ">", 2, TYPE_BINARY_RELATION, BinaryRelation.GT_ID);
+        internal static readonly Operation LESS_EQUAL = new Operation(Code.LESS_EQUAL, "LessEqual", "<=", 2, TYPE_BINARY_RELATION, BinaryRelation.LEQ_ID);
+        internal static readonly Operation GREATER_EQUAL = new Operation(Code.GREATER_EQUAL, "GreaterEqual", ">=", 2, TYPE_BINARY_RELATION, BinaryRelation.GEQ_ID);
+        internal static readonly Operation IF = new Operation(Code.IF, "If", "if", 3, TYPE_FUNCTION_3_ARG, Function3Arg.IF_ID);
+        internal static readonly Operation SUM = new Operation(Code.SUM, "Sum", "sum", 4, TYPE_CALCULUS_OPERATOR, CalculusOperator.SUM_ID);
+        internal static readonly Operation PRODUCT = new Operation(Code.PRODUCT, "Product", "prod", 4, TYPE_CALCULUS_OPERATOR, CalculusOperator.PROD_ID);
 
         /// <summary>
         /// type and id identify the calculator token; relation() and iterator() test type, and rank
@@ -898,11 +893,11 @@ internal static class Tree {
         }
 
         internal bool relation() {
-            return type == 3;
+            return type == TYPE_BINARY_RELATION;
         }
 
         internal bool iterator() {
-            return type == 8;
+            return type == TYPE_CALCULUS_OPERATOR;
         }
     }
 
@@ -1029,7 +1024,7 @@ internal static class Tree {
             BY_NAME[operation.head] = operation;
             if (operation.type >= 0) BY_TOKEN[key(operation.type, operation.id)] = operation;
         }
-        BY_TOKEN[key(1, 10)] = Operation.SQRT;
+        BY_TOKEN[key(TYPE_OPERATOR, Operator.SQUARE_ROOT_ID)] = Operation.SQRT;
     }
 
     /// <summary>
@@ -1121,15 +1116,15 @@ internal static class Tree {
         if (!numericSpelling(text, true)) throw error(UNSUPPORTED_NUMBER, at, STRING_RESOURCES.MATHJSON_UNSUPPORTED_NUMBER);
         int paren = text.IndexOf('(');
         if (paren >= 0) {
-            int paren2 = text.IndexOf(')', paren + 1);
-            string period = text.Substring(paren + 1, paren2 - paren - 1);
+            int closeParen = text.IndexOf(')', paren + 1);
+            string period = text.Substring(paren + 1, closeParen - paren - 1);
             StringBuilder expanded = new StringBuilder(text.Substring(0, paren));
             // The expanded text grows to at least the prefix length plus one period plus 32
             // characters, more digits than a double can hold.
             int length = expanded.Length + period.Length + 32;
             while (expanded.Length < length) expanded.Append(period);
             // Whatever follows ')' is kept, so "1.(6)e2" keeps its exponent.
-            text = expanded.Append(text.Substring(paren2 + 1)).ToString();
+            text = expanded.Append(text.Substring(closeParen + 1)).ToString();
             budget.work(text.Length, at);
         }
         // A failed parse returns NaN, and an infinite result is just as non-finite, so the check
@@ -1159,7 +1154,7 @@ internal static class Tree {
     }
 
     internal static void requireNumberLength(string text, Value at) {
-        if (text.Length > Codec.MAX_NUMBER) throw error(RESOURCE_LIMIT, at, formatMessage(STRING_RESOURCES.MATHJSON_RESOURCE_LIMIT, Codec.MAX_NUMBER));
+        if (text.Length > MAX_NUMBER) throw error(RESOURCE_LIMIT, at, formatMessage(STRING_RESOURCES.MATHJSON_RESOURCE_LIMIT, MAX_NUMBER));
     }
 
     /// <summary>
@@ -1244,8 +1239,8 @@ internal static class Tree {
             if (frame.child == 0) {
                 // Checked on the first visit only, so each node counts once against MAX_VALUES and
                 // stack depth.
-                if (++values > Codec.MAX_VALUES) throw error(RESOURCE_LIMIT, node.at, formatMessage(STRING_RESOURCES.MATHJSON_RESOURCE_LIMIT, Codec.MAX_VALUES));
-                if (stack.Count > Codec.MAX_DEPTH) throw error(RESOURCE_LIMIT, node.at, formatMessage(STRING_RESOURCES.MATHJSON_RESOURCE_LIMIT, Codec.MAX_DEPTH));
+                if (++values > MAX_VALUES) throw error(RESOURCE_LIMIT, node.at, formatMessage(STRING_RESOURCES.MATHJSON_RESOURCE_LIMIT, MAX_VALUES));
+                if (stack.Count > MAX_DEPTH) throw error(RESOURCE_LIMIT, node.at, formatMessage(STRING_RESOURCES.MATHJSON_RESOURCE_LIMIT, MAX_DEPTH));
                 budget.work(1, node.at);
                 switch (node.kind) {
                     case Kind.CALL:
@@ -1255,13 +1250,13 @@ internal static class Tree {
                     case Kind.SYMBOL:
                         // A special-number symbol is wrapped as {"sym": …}, because a bare "NaN"
                         // would be read back as a number by readString.
-                        if (specialNumber(node.name)) { result.Append("{\"" + Codec.FIELD_SYMBOL + "\":"); quote(node.name, result); result.Append('}'); }
+                        if (specialNumber(node.name)) { result.Append("{\"" + FIELD_SYMBOL + "\":"); quote(node.name, result); result.Append('}'); }
                         else quote(node.name, result);
                         break;
                     case Kind.STRING:
                         // Strings always use {"str": …}; a bare JSON string would be read back as
                         // a symbol or a number.
-                        result.Append("{\"" + Codec.FIELD_STRING + "\":"); quote(node.name, result); result.Append('}');
+                        result.Append("{\"" + FIELD_STRING + "\":"); quote(node.name, result); result.Append('}');
                         break;
                     case Kind.NUMBER:
                         string decimalText = decimalSpelling(node.number);
@@ -1270,7 +1265,7 @@ internal static class Tree {
                         // negative zero. For example, 42 gives 42, 0.5 gives {"num":"0.5"} and -0
                         // gives {"num":"-0"}.
                         if (node.number == Math.Round(node.number) && Math.Abs(node.number) <= SAFE_INTEGER && !isNegativeZero(node.number)) result.Append(decimalText);
-                        else { result.Append("{\"" + Codec.FIELD_NUMBER + "\":"); quote(decimalText, result); result.Append('}'); }
+                        else { result.Append("{\"" + FIELD_NUMBER + "\":"); quote(decimalText, result); result.Append('}'); }
                         break;
                     default:
                         throw new InvalidOperationException();
@@ -1286,12 +1281,12 @@ internal static class Tree {
                 if (node.kind == Kind.CALL) result.Append(']');
                 stack.Pop();
             }
-            if (result.Length > Codec.MAX_TEXT) throw error(RESOURCE_LIMIT, node.at, formatMessage(STRING_RESOURCES.MATHJSON_RESOURCE_LIMIT, Codec.MAX_TEXT));
+            if (result.Length > MAX_TEXT) throw error(RESOURCE_LIMIT, node.at, formatMessage(STRING_RESOURCES.MATHJSON_RESOURCE_LIMIT, MAX_TEXT));
         }
         string json = result.ToString();
         // Re-checks the finished text in UTF-8 bytes, which the length check above does not cover,
         // and charges its length as work.
-        Codec.checkTransport(json, budget);
+        checkTransport(json, budget);
         return json;
     }
 
@@ -1432,7 +1427,7 @@ internal sealed class Plan {
     /// required: the first child of If, or the argument of Boole.
     /// </summary>
     private Tree.Node validate(Tree.Node node, HashSet<string> locals, bool predicate, int depth) {
-        if (depth >= Codec.MAX_DEPTH) throw error(RESOURCE_LIMIT, node.at, formatMessage(STRING_RESOURCES.MATHJSON_RESOURCE_LIMIT, Codec.MAX_DEPTH));
+        if (depth >= MAX_DEPTH) throw error(RESOURCE_LIMIT, node.at, formatMessage(STRING_RESOURCES.MATHJSON_RESOURCE_LIMIT, MAX_DEPTH));
         budget.work(1, node.at);
         budget.allocate(64, node.at);
         // Strings are accepted only where their parent reads them directly (Quantity units,
@@ -1609,7 +1604,7 @@ internal sealed class Plan {
             node.binding = argument;
             // A parameter named like a reserved head, a special number or a keyword is wrapped so
             // a JSON reader does not take it for the built-in.
-            if (forExport && (MathJSONUtils.Vocabulary.reserved(node.name) || Tree.specialNumber(node.name) || availableBuiltins.Contains(node.name))) {
+            if (forExport && (Vocabulary.reserved(node.name) || Tree.specialNumber(node.name) || availableBuiltins.Contains(node.name))) {
                 extensionWarning(node, Vocabulary.HEAD_MXPARSER_SYMBOL);
                 return Tree.call(Vocabulary.HEAD_MXPARSER_SYMBOL, node.at, node);
             }
@@ -1634,11 +1629,11 @@ internal sealed class Plan {
                 // On export with open references allowed (a plain expression, no declarations
                 // written), every used definition is reported as external once. On import, only
                 // definitions that cannot be written as declarations are reported.
-                if (forExport ? allowOpen : !MathJSONUtils.Exchange.declarableValue(element)) MathJSONUtils.Tree.externalWarning(diagnostics, node.at, node.name);
+                if (forExport ? allowOpen : !Exchange.declarableValue(element)) Tree.externalWarning(diagnostics, node.at, node.name);
             }
             node.binding = element;
         }
-        if (forExport && (MathJSONUtils.Vocabulary.reserved(node.name) || Tree.specialNumber(node.name) || availableBuiltins.Contains(node.name))) {
+        if (forExport && (Vocabulary.reserved(node.name) || Tree.specialNumber(node.name) || availableBuiltins.Contains(node.name))) {
             extensionWarning(node, Vocabulary.HEAD_MXPARSER_SYMBOL);
             return Tree.call(Vocabulary.HEAD_MXPARSER_SYMBOL, node.at, node);
         }
@@ -1689,7 +1684,7 @@ internal sealed class Plan {
             if (!function.isVariadic) Codec.Input.checkArity(node, function.getParametersNumber());
             if (usedSet.Add(element)) {
                 used.Add(element);
-                if (forExport ? allowOpen : !MathJSONUtils.Exchange.declarableValue(element)) MathJSONUtils.Tree.externalWarning(diagnostics, node.at, node.name);
+                if (forExport ? allowOpen : !Exchange.declarableValue(element)) Tree.externalWarning(diagnostics, node.at, node.name);
             }
         }
         // Checked after lookup so that on export an open call (element null) must also have had no
@@ -1721,7 +1716,7 @@ internal sealed class Plan {
     }
 
     private void extensionWarning(Tree.Node node, string name) {
-        Tree.warning(diagnostics, node.at, MathJSONUtils.MXPARSER_EXTENSION, formatMessage(STRING_RESOURCES.MATHJSON_MXPARSER_EXTENSION, name));
+        Tree.warning(diagnostics, node.at, MXPARSER_EXTENSION, formatMessage(STRING_RESOURCES.MATHJSON_MXPARSER_EXTENSION, name));
     }
 
     /// <summary>
@@ -1801,7 +1796,7 @@ internal sealed class Plan {
             budget.work(1, node.at);
             if (part.node == null) text.Append(part.text);
             else appendOrSchedule(part.node, text, pending, preserveGroups);
-            if (text.Length > Codec.MAX_SOURCE) throw error(RESOURCE_LIMIT, node.at, formatMessage(STRING_RESOURCES.MATHJSON_RESOURCE_LIMIT, Codec.MAX_SOURCE));
+            if (text.Length > MAX_SOURCE) throw error(RESOURCE_LIMIT, node.at, formatMessage(STRING_RESOURCES.MATHJSON_RESOURCE_LIMIT, MAX_SOURCE));
         }
         budget.allocate(2L * text.Length, node.at);
         return text.ToString();
@@ -1854,7 +1849,7 @@ internal sealed class Plan {
         // the whole run is wrapped and every operand is parenthesized. Otherwise only operands
         // that are infix, relation or Negate calls get parentheses: Add(1, Multiply(x, 2)) gives
         // "1+(x*2)" normally and "(1)+((x)*(2))" with groups preserved.
-        if (operation != null && (operation.type == 1 || operation.relation())) {
+        if (operation != null && (operation.type == TYPE_OPERATOR || operation.relation())) {
             string separator = name;
             if (preserveGroups) {
                 text.Append("(");
@@ -1865,10 +1860,10 @@ internal sealed class Plan {
             for (int index = node.children.Count - 1; index >= 0; index--) {
                 Tree.Node child = node.arg(index);
                 Tree.Operation grouped = !preserveGroups && child.kind == Tree.Kind.CALL ? Tree.operation(child.name) : null;
-                bool hadGroup = grouped != null && (grouped == Tree.Operation.NEGATE || grouped.type == 1 || grouped.relation());
-                if (hadGroup) pending.Push(new EmitPart(null, ")"));
+                bool parenthesize = grouped != null && (grouped == Tree.Operation.NEGATE || grouped.type == TYPE_OPERATOR || grouped.relation());
+                if (parenthesize) pending.Push(new EmitPart(null, ")"));
                 pending.Push(new EmitPart(child, null));
-                if (hadGroup) pending.Push(new EmitPart(null, "("));
+                if (parenthesize) pending.Push(new EmitPart(null, "("));
                 if (index > 0) pending.Push(new EmitPart(null, separator));
             }
         } else {
@@ -1993,7 +1988,7 @@ internal static class Tokens {
         /// </summary>
         internal bool function() {
             int type = this.token.tokenTypeId;
-            return type == TYPE_UNKNOWN && "function".Equals(this.token.looksLike) || type == TYPE_USER_FUNCTION || type == TYPE_FUNCTION_1_ARG || type == TYPE_FUNCTION_2_ARG || type == TYPE_FUNCTION_3_ARG || type == TYPE_FUNCTION_VARIADIC || type == TYPE_CALCULUS_OPERATOR || type == TYPE_RECURSIVE_ARGUMENT;
+            return type == TYPE_UNKNOWN && Token.LOOKS_LIKE_FUNCTION.Equals(this.token.looksLike) || type == TYPE_USER_FUNCTION || type == TYPE_FUNCTION_1_ARG || type == TYPE_FUNCTION_2_ARG || type == TYPE_FUNCTION_3_ARG || type == TYPE_FUNCTION_VARIADIC || type == TYPE_CALCULUS_OPERATOR || type == TYPE_RECURSIVE_ARGUMENT;
         }
     }
 
@@ -2085,7 +2080,7 @@ internal static class Tokens {
                     slot.head = slots[index - 1];
                     slot.head.close = slot;
                     slot.separators = new List<Slot>();
-                    if (slot.head.token.tokenTypeId == -1) {
+                    if (slot.head.token.tokenTypeId == TYPE_UNKNOWN) {
                         slot.head.level = slot.head.level + 1;
                         slot.level = slot.level + 1;
                         levelDelta++;
@@ -2096,7 +2091,7 @@ internal static class Tokens {
                 if (stack.Count == 0) throw invalid(STRING_RESOURCES.MATHJSON_INVALID_MXPARSER_SOURCE);
                 Slot open = stack.Pop();
                 open.close = slot;
-                if (open.head != null && open.head.token.tokenTypeId == -1) levelDelta--;
+                if (open.head != null && open.head.token.tokenTypeId == TYPE_UNKNOWN) levelDelta--;
             } else if (slot.comma()) {
                 if (stack.Count == 0 || stack.Peek().separators == null) throw invalid(STRING_RESOURCES.MATHJSON_INVALID_MXPARSER_SOURCE);
                 stack.Peek().separators.Add(slot);
@@ -2236,16 +2231,16 @@ internal static class Tokens {
             int left, right, level;
             left = right = 0;
             level = slots[0].level;
-            bool side = true;
+            bool inRun = true;
             for (int index = 1; index < slots.Count; index++) {
                 int current = slots[index].level;
                 if (current > level) {
                     level = current;
                     left = index;
-                    side = true;
+                    inRun = true;
                 }
-                if (current < level) side = false;
-                if (side && current == level) right = index;
+                if (current < level) inRun = false;
+                if (inRun && current == level) right = index;
             }
             int target = -1;
             int power = -1;
@@ -2967,8 +2962,8 @@ private static Tree.Node declaration(PrimitiveElement element, FunctionBody body
         /// Keyword sets for top-level expressions and for function bodies, both in Unicode mode to
         /// match configured.
         /// </summary>
-        internal readonly HashSet<string> rootBuiltins = Exchange.builtins(false, true);
-        internal readonly HashSet<string> udfBuiltins = Exchange.builtins(true, true);
+        internal readonly HashSet<string> rootBuiltins = builtins(false, true);
+        internal readonly HashSet<string> udfBuiltins = builtins(true, true);
         /// <summary>
         /// Maps each real definition to its placeholder, by identity. Plan.same uses it to check
         /// that the reparsed text binds the placeholder in place of the original.
@@ -3046,7 +3041,7 @@ private static Tree.Node declaration(PrimitiveElement element, FunctionBody body
             Codec.Input.checkArity(node, 2);
             Tree.Node target = node.arg(0);
             if (target.kind != Tree.Kind.SYMBOL) throw error(INVALID_SHAPE, target.at, STRING_RESOURCES.MATHJSON_INVALID_SHAPE);
-            Exchange.checkAvailableName(target.name, target.at, node.call(Vocabulary.HEAD_DEFINE_FUNCTION) ? udfBuiltins : rootBuiltins);
+            checkAvailableName(target.name, target.at, node.call(Vocabulary.HEAD_DEFINE_FUNCTION) ? udfBuiltins : rootBuiltins);
             if (environment.ContainsKey(target.name)) throw error(NAME_COLLISION, target.at, STRING_RESOURCES.MATHJSON_NAME_COLLISION);
             return node.call(Vocabulary.HEAD_DEFINE_FUNCTION) ? functionDefinition(target.name, node.arg(1), environment, allowOpen) : scalarDefinition(target.name, node.arg(1));
         }
@@ -3091,7 +3086,7 @@ private static Tree.Node declaration(PrimitiveElement element, FunctionBody body
             for (int index = 1; index < node.children.Count; index++) {
                 Tree.Node parameter = node.arg(index);
                 if (parameter.kind != Tree.Kind.SYMBOL) throw error(INVALID_SHAPE, parameter.at, STRING_RESOURCES.MATHJSON_INVALID_SHAPE);
-                Exchange.checkAvailableName(parameter.name, parameter.at, udfBuiltins);
+                checkAvailableName(parameter.name, parameter.at, udfBuiltins);
                 Vocabulary.checkLocalSymbol(parameter.name, parameter.at);
                 if (parameter.name.Equals(name) || !seen.Add(parameter.name)) throw error(NAME_COLLISION, parameter.at, STRING_RESOURCES.MATHJSON_NAME_COLLISION);
                 names.Add(parameter.name);
@@ -3156,24 +3151,24 @@ private static Tree.Node declaration(PrimitiveElement element, FunctionBody body
         /// than resource limits become EMISSION_MISMATCH. A full syntax check runs only when
         /// nothing is left unresolved, since unresolved names would fail it.
         /// </summary>
-        private string emitChecked(Tree.Node plan, Expression control, bool open) {
+        private string emitChecked(Tree.Node plan, Expression shadowExpression, bool open) {
             Dictionary<string, KeyWord> keywords = new Dictionary<string, KeyWord>();
             // The first keyword for each spelling wins.
-            foreach (KeyWord keyWord in control.getKeyWords()) if (!keywords.ContainsKey(keyWord.wordString)) keywords.Add(keyWord.wordString, keyWord);
+            foreach (KeyWord keyWord in shadowExpression.getKeyWords()) if (!keywords.ContainsKey(keyWord.wordString)) keywords.Add(keyWord.wordString, keyWord);
             // Any user call, bound name or unresolved reference switches emission to fully
             // parenthesized operands.
             bool preserveGroups = bindSpellings(plan, keywords) || open;
             string expression = Plan.emit(plan, budget, preserveGroups);
-            control.setExpressionString(expression);
+            shadowExpression.setExpressionString(expression);
             Tree.Node actual;
             try {
-                actual = Tokens.read(control, budget);
+                actual = Tokens.read(shadowExpression, budget);
             } catch (ConversionFailure error) {
                 if (error.diagnostic.getCode().Equals(RESOURCE_LIMIT)) throw;
                 throw Codec.error(EMISSION_MISMATCH, plan.at, STRING_RESOURCES.MATHJSON_EMISSION_MISMATCH);
             }
-            if (!Plan.same(plan, actual, shadows)) throw Codec.error(EMISSION_MISMATCH, plan.at, STRING_RESOURCES.MATHJSON_EMISSION_MISMATCH);
-            if (!open && !control.checkSyntax()) throw Codec.error(EMISSION_MISMATCH, plan.at, control.getErrorMessage());
+            if (!Plan.same(plan, actual, shadows)) throw error(EMISSION_MISMATCH, plan.at, STRING_RESOURCES.MATHJSON_EMISSION_MISMATCH);
+            if (!open && !shadowExpression.checkSyntax()) throw error(EMISSION_MISMATCH, plan.at, shadowExpression.getErrorMessage());
             return expression;
         }
 
