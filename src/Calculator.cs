@@ -86,9 +86,9 @@ namespace org.mariuszgromada.math.mxparser {
             int id = token.tokenId;
             switch (token.tokenTypeId) {
                 case Operator.TYPE_ID:
-                    if (id == Operator.MULTIPLY_ID || id == Operator.DIVIDE_ID || id == Operator.DIVIDE_QUOTIENT_ID) return 9;
+                    if (id == Operator.MULTIPLY_ID || id == Operator.DIVIDE_ID || id == Operator.DIVIDE_QUOTIENT_ID) return MULTIPLICATIVE;
                     if (id == Operator.PLUS_ID || id == Operator.MINUS_ID) return 10;
-                    return id == Operator.NAN_COALESCE_ID ? 21 : -1;
+                    return id == Operator.NAN_COALESCE_ID ? LOOSEST : -1;
                 case BinaryRelation.TYPE_ID:
                     switch (id) {
                         case BinaryRelation.NEQ_ID: return 11;

@@ -220,7 +220,7 @@ namespace org.mariuszgromada.math.mxparser {
             }
             // Example: preferred 64 with 10 units left reserves 10 and leaves 0. The whole batch
             // is deducted up front.
-            int result = (int) Math.Min((long) preferred, remainingWork);
+            int result = (int) Math.Min(preferred, remainingWork);
             remainingWork -= result;
             return result;
         }
@@ -380,7 +380,7 @@ namespace org.mariuszgromada.math.mxparser {
         internal static double calculateNumerical(Expression expression, Func<double> calculation) {
             EvaluationContext context = current();
             // The outermost call owns the operation and must end it in the finally block.
-            bool operationHost = context.beginOperation();
+            bool operationOwner = context.beginOperation();
             int previousHostEntryDepth = context.hostEntryDepth;
             bool previousHostEntry = context.isHostEntry();
             // When called from a host callback, the marker is cleared so stops inside this
@@ -393,12 +393,12 @@ namespace org.mariuszgromada.math.mxparser {
                 double result = calculation();
                 context.checkStopped();
                 return result;
-            } catch (Stop) when (operationHost | previousHostEntry) {
+            } catch (Stop) when (operationOwner | previousHostEntry) {
                 if (expression != null) context.reportStop(expression);
                 return double.NaN;
             } finally {
                 context.hostEntryDepth = previousHostEntryDepth;
-                if (operationHost) context.endOperation();
+                if (operationOwner) context.endOperation();
             }
         }
 
@@ -413,7 +413,7 @@ namespace org.mariuszgromada.math.mxparser {
             // Follows the same protocol as calculateNumerical, but a stop yields null instead of
             // NaN.
             EvaluationContext context = current();
-            bool operationHost = context.beginOperation();
+            bool operationOwner = context.beginOperation();
             int previousHostEntryDepth = context.hostEntryDepth;
             bool previousHostEntry = context.isHostEntry();
             if (previousHostEntry) {
@@ -424,12 +424,12 @@ namespace org.mariuszgromada.math.mxparser {
                 double[] result = calculation();
                 context.checkStopped();
                 return result;
-            } catch (Stop) when (operationHost | previousHostEntry) {
+            } catch (Stop) when (operationOwner | previousHostEntry) {
                 if (expression != null) context.reportStop(expression);
                 return null;
             } finally {
                 context.hostEntryDepth = previousHostEntryDepth;
-                if (operationHost) context.endOperation();
+                if (operationOwner) context.endOperation();
             }
         }
 

@@ -336,7 +336,7 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
                 for (int j = k; j <= n; j++) t[j] = (j - k) * t[j - 1] + (j - k + 2) * t[j];
             }
             for (int k = 1; k <= n; k++) {
-                BigInteger four = BigInteger.One << (2 * k), numerator = 2 * k * t[k], denominator = four * (four - 1);
+                BigInteger fourPower = BigInteger.One << (2 * k), numerator = 2 * k * t[k], denominator = fourPower * (fourPower - 1);
                 BigInteger g = BigInteger.GreatestCommonDivisor(numerator, denominator);
                 numerators[2 * k] = k % 2 == 1 ? numerator / g : -numerator / g;
                 denominators[2 * k] = denominator / g;
@@ -375,7 +375,7 @@ namespace org.mariuszgromada.math.mxparser.mathcollection {
         private static double toDouble(BigInteger numerator, BigInteger denominator) {
             if (numerator.IsZero) return 0;
             BigInteger a = BigInteger.Abs(numerator);
-            long shift = (long) denominator.GetBitLength() - (long) a.GetBitLength() + 64;
+            long shift = denominator.GetBitLength() - a.GetBitLength() + 64;
             BigInteger quotient = shift >= 0 ? (a << (int) shift) / denominator : a / (denominator << (int) -shift);
             double r = Math.ScaleB((double) quotient, (int) -shift);
             return numerator.Sign < 0 ? -r : r;

@@ -30,7 +30,7 @@ namespace Expressions.Tests {
         public void unknownNamesLookLikeFunctionsOnlyBeforeParenthesis() {
             List<Token> list = new Expression("f (x) + g").getCopyOfInitialTokens();
             Assert.Equal("function", list[0].looksLike);
-            Assert.Equal(-1, list[0].tokenTypeId);
+            Assert.Equal(Token.NOT_MATCHED, list[0].tokenTypeId);
             Assert.Equal("argument", list[list.Count - 1].looksLike);
             Assert.Equal("argument", new Expression("x(+)y").getCopyOfInitialTokens()[0].looksLike);
         }
@@ -82,7 +82,7 @@ namespace Expressions.Tests {
             Assert.Equal(ConstantValue.TYPE_ID, e.getCopyOfInitialTokens()[0].tokenTypeId);
             Assert.True(e.checkSyntax(), e.getErrorMessage());
             e.disableUnicodeBuiltinKeyWordsMode();
-            Assert.Equal(-1, e.getCopyOfInitialTokens()[0].tokenTypeId);
+            Assert.Equal(Token.NOT_MATCHED, e.getCopyOfInitialTokens()[0].tokenTypeId);
             e.setExpressionString("√4");
             Assert.Equal(Operator.SQUARE_ROOT_ID, e.getCopyOfInitialTokens()[0].tokenId);
         }
@@ -104,9 +104,9 @@ namespace Expressions.Tests {
                 mXparser.modifyBuiltinToken("cos", "kos");
                 Assert.True(mXparser.getBuiltinTokensConfig().hasTokenChanges());
                 List<Token> list = new Expression("sin(1)+kos(1)+cos(1)").getCopyOfInitialTokens();
-                Assert.Equal(-1, list[0].tokenTypeId);
+                Assert.Equal(Token.NOT_MATCHED, list[0].tokenTypeId);
                 Assert.Equal(Function1Arg.COS_ID, list[5].tokenId);
-                Assert.Equal(-1, list[10].tokenTypeId);
+                Assert.Equal(Token.NOT_MATCHED, list[10].tokenTypeId);
             } finally {
                 mXparser.unremoveAllBuiltinTokens();
                 mXparser.unmodifyAllBuiltinTokens();
