@@ -737,7 +737,7 @@ internal sealed partial class LaTeXUtils
                 if (!namePart(name[i])) return false;
             return true;
         }
-        private static string greek(string token) { return LaTeXUtils.greekSymbol(token); }
+        private static string greek(string token) { return greekSymbol(token); }
         /// <summary>
         /// Matches only the exact tree of a "-" prefix over the number "1". Forms such as -1.0 or a
         /// bracketed -(1) do not match.

@@ -38,14 +38,14 @@ namespace org.mariuszgromada.math.mxparser {
 					string symbol = BITS.get(name);
 					if (symbol != null) {
 						Node[] operands = arguments();
-						// The @~ symbol becomes a one-operand prefix node with binding 50. Every
+						// The @~ symbol becomes a one-operand prefix node with binding SIGN. Every
 						// other BITS symbol needs exactly two operands and is combined with
-						// binding 9. Any other count fails over the whole call.
+						// binding BIT. Any other count fails over the whole call.
 						if (symbol.Equals("@~") && operands.Length == 1)
-							return node(Kind.PREFIX, symbol, 50,
+							return node(Kind.PREFIX, symbol, SIGN,
 								begin, position, operands[0]);
 						if (!symbol.Equals("@~") && operands.Length == 2)
-							return combine(new Op(symbol, 9),
+							return combine(new Op(symbol, BIT),
 								operands[0], operands[1]);
 						throw new Failure(Error.INVALID_SYNTAX, begin, position);
 					}
@@ -57,13 +57,13 @@ namespace org.mariuszgromada.math.mxparser {
 					// A power written right after a user function name is rejected as ambiguous.
 					if (take("^")) throw failure(Error.AMBIGUOUS_NOTATION);
 					Node[] values = arguments();
-					return node(Kind.USER_CALL, name, 80, begin, position, values);
+					return node(Kind.USER_CALL, name, ATOM, begin, position, values);
 				}
 
 				/// <summary>
 				/// Example: for a head whose inverse is set, a script of -1 switches the name to
 				/// that inverse and drops the script. A script of 2 is kept, and the call is
-				/// returned raised to it with a binding-60 power.
+				/// returned raised to it with a POWER-binding power.
 				/// </summary>
 				Node application(Head head, int begin, int mode) {
 					// ^{-1} denotes an inverse function only when the head has one.
@@ -79,17 +79,17 @@ namespace org.mariuszgromada.math.mxparser {
 					if (callStarts()) operands = arguments();
 					else {
 						// Without a call parenthesis, only compact heads may take a bare operand;
-						// other heads need a braced group. The bare operand is read at level 40
-						// with mode 1 | (mode & 2), since & binds tighter than |.
+						// other heads need a braced group. The bare operand is read at PRODUCT
+						// level in COMPACT mode, keeping only the DIFFERENTIAL bit of mode.
 						if (!head.compact && !peek().Equals("{")) throw failure(Error.INVALID_SYNTAX);
 						enter();
 						operands = new[] {peek().Equals("{")
-							? requiredGroup() : binary(40, 1 | mode & 2)};
+							? requiredGroup() : binary(PRODUCT, COMPACT | mode & DIFFERENTIAL)};
 						depth--;
 					}
 					if (name.Equals("Gamma") && operands.Length == 2) name = "GammaU";
 					Node result = call(name, begin, operands);
-					return inverse != null ? combine(new Op("^", 60), result, inverse) : result;
+					return inverse != null ? combine(new Op("^", POWER), result, inverse) : result;
 				}
 
 				/// <summary>
@@ -101,7 +101,7 @@ namespace org.mariuszgromada.math.mxparser {
 					Node basis = script();
 					enter();
 					Node argument = callStarts()
-						? group("(", ")", take("\\left")) : binary(40, 1 | mode & 2);
+						? group("(", ")", take("\\left")) : binary(PRODUCT, COMPACT | mode & DIFFERENTIAL);
 					depth--;
 					if (basis.kind == Kind.NUMBER && basis.text.Equals("2"))
 						return call("log2", begin, argument);
@@ -132,7 +132,7 @@ namespace org.mariuszgromada.math.mxparser {
 					enter();
 					string previousBar = closingBar;
 					closingBar = close;
-					Node value = binary(LOGIC, 0);
+					Node value = binary(LOGIC, NORMAL);
 					closingBar = previousBar;
 					if (scalable) need("\\right");
 					need(close);
@@ -150,13 +150,13 @@ namespace org.mariuszgromada.math.mxparser {
 					enter();
 					int declaration = position;
 					string variable = declarationName();
-					Node index = node(Kind.SYMBOL, variable, 80, declaration, position);
+					Node index = node(Kind.SYMBOL, variable, ATOM, declaration, position);
 					need("=");
-					Node from = binary(LOGIC, 0);
+					Node from = binary(LOGIC, NORMAL);
 					need("}");
 					need("^");
 					Node to = script();
-					Node body = binary(40, mode & 3);
+					Node body = binary(PRODUCT, mode & (COMPACT | DIFFERENTIAL));
 					depth--;
 					return call(name, begin, index, from, to, body);
 				}
@@ -174,7 +174,7 @@ namespace org.mariuszgromada.math.mxparser {
 					Node to = script();
 					peek();
 					if (differentialStarts()) throw failure(Error.INVALID_SYNTAX);
-					Node body = binary(LOGIC, 2);
+					Node body = binary(LOGIC, DIFFERENTIAL);
 					if (!differentialStarts()) throw failure(Error.INVALID_SYNTAX);
 					// The differential is consumed either as \mathrm with its font name or as one
 					// raw d character, leaving the cursor on the variable.
@@ -182,7 +182,7 @@ namespace org.mariuszgromada.math.mxparser {
 					else position++;
 					int declaration = position;
 					string variable = declarationName();
-					Node index = node(Kind.SYMBOL, variable, 80, declaration, position);
+					Node index = node(Kind.SYMBOL, variable, ATOM, declaration, position);
 					depth--;
 					return call("int", begin, body, index, from, to);
 				}
@@ -214,7 +214,7 @@ namespace org.mariuszgromada.math.mxparser {
 				/// Example: \frac{d}{dx}(x^2) gives der(x^2, x), and \frac{d^2}{dx^2}(f) gives
 				/// dern(f, 2, x). This path needs a d-order numerator, a product denominator whose
 				/// first factor is d, and a following parenthesis or bracket. Anything else is a
-				/// binding-40 division.
+				/// PRODUCT-binding division.
 				/// </summary>
 				Node fraction(int begin) {
 					Node numerator = requiredGroup();
@@ -236,7 +236,7 @@ namespace org.mariuszgromada.math.mxparser {
 							return call("dern", begin, body, order, variable);
 						return call("der", begin, body, variable);
 					}
-					return combine(new Op("/", 40), numerator, denominator);
+					return combine(new Op("/", PRODUCT), numerator, denominator);
 				}
 
 				/// <summary>
@@ -254,7 +254,7 @@ namespace org.mariuszgromada.math.mxparser {
 						if ((++steps & 63)==0 && mXparser.isCurrentCalculationCancelled())
 							throw failure(Error.RESOURCE_LIMIT);
 						Node x=tops.Pop(), y=bottoms.Pop();
-						if (((object) x)==(object) y) continue;
+						if (x==y) continue;
 						if ((x.children.Length!=y.children.Length) || x.binding!=y.binding
 								|| !x.text.Equals(y.text)) return false;
 						if (x.children.Length!=0 && x.kind!=y.kind) {
@@ -272,7 +272,7 @@ namespace org.mariuszgromada.math.mxparser {
 				/// </summary>
 				Node derivativeOrder(Node node) {
 					if (differentialName(node))
-						return new Node(Kind.NUMBER, "1", 80,
+						return new Node(Kind.NUMBER, "1", ATOM,
 							node.start, node.end, new Node[0]);
 					if (node.kind==Kind.BINARY && node.text.Equals("^") && differentialName(node.children[0]))
 						return node.children[1];
@@ -296,7 +296,7 @@ namespace org.mariuszgromada.math.mxparser {
 						throw failure(Error.INVALID_SYNTAX);
 					need("=");
 					enter();
-					Node point = binary(LOGIC, 0);
+					Node point = binary(LOGIC, NORMAL);
 					need("}");
 					depth--;
 					return call("der", begin, derivative.children[0], derivative.children[1], point);
@@ -317,7 +317,7 @@ namespace org.mariuszgromada.math.mxparser {
 						bool explicitLabel = take("\\text");
 						if (explicitLabel && !readLabel().Equals("undefined"))
 							throw failure(Error.INVALID_SYNTAX);
-						Node value = explicitLabel ? null : binary(LOGIC, 0);
+						Node value = explicitLabel ? null : binary(LOGIC, NORMAL);
 						need("&");
 						string label = take("\\text") ? readLabel() : "";
 						if (label.Equals("otherwise")) {
@@ -331,7 +331,7 @@ namespace org.mariuszgromada.math.mxparser {
 							throw failure(Error.INVALID_SYNTAX);
 						// The condition is stored before its value, so arguments alternate
 						// condition and value.
-						arguments.Add(binary(LOGIC, 0));
+						arguments.Add(binary(LOGIC, NORMAL));
 						arguments.Add(value);
 					} while (take("\\\\"));
 					need("\\end");
@@ -343,7 +343,7 @@ namespace org.mariuszgromada.math.mxparser {
 					// With more rows, a default becomes a final pair whose condition is the number
 					// 1.
 					if (otherwise!=null) {
-						arguments.Add(node(Kind.NUMBER, "1", 80,
+						arguments.Add(node(Kind.NUMBER, "1", ATOM,
 							otherwise.start, otherwise.start));
 						arguments.Add(otherwise);
 					}
