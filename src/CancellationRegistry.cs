@@ -64,15 +64,15 @@ namespace org.mariuszgromada.math.mxparser {
         internal static bool reserve(int id) {
             validate(id);
             int w = id >> 4;
-            int lm = 1 << (id & 15);
-            int rm = lm << IDS_PER_WORD;
+            int signalMask = 1 << (id & 15);
+            int reservedMask = signalMask << IDS_PER_WORD;
             int old = read(states, w);
             while (true) {
                 // The slot is already held, whether by acquire or by another reserve.
-                if ((old & rm) != 0) {
+                if ((old & reservedMask) != 0) {
                     return false;
                 }
-                int newV = old & ~lm | rm;
+                int newV = old & ~signalMask | reservedMask;
                 if (Interlocked.CompareExchange(ref states[w], newV, old) == old) {
                     return true;
                 }
@@ -83,13 +83,13 @@ namespace org.mariuszgromada.math.mxparser {
         internal static void release(int id) {
             validate(id);
             int w = id >> 4;
-            int lm = 1 << (id & 15);
-            int rm = lm << IDS_PER_WORD;
+            int signalMask = 1 << (id & 15);
+            int reservedMask = signalMask << IDS_PER_WORD;
             int old = read(states, w);
             // Throws once the slot is seen unreserved, including when another thread released it
             // between retries.
-            while ((old & rm) != 0) {
-                int newV = old & ~(rm | lm);
+            while ((old & reservedMask) != 0) {
+                int newV = old & ~(reservedMask | signalMask);
                 if (Interlocked.CompareExchange(ref states[w], newV, old) == old) {
                     return;
                 }
