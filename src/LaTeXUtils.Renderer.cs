@@ -69,19 +69,19 @@ namespace org.mariuszgromada.math.mxparser {
         /// <summary>
         /// One pending job of the Renderer: write node, inside \left( \right) when wrap is set.
         /// forceCall asks for call parentheses instead of a bare function operand, because
-        /// something follows that would join the operand. extra, when not null, is the exponent
+        /// something follows that would join the operand. exponent, when not null, is the exponent
         /// of a function head (\sin^{2} x).
         /// </summary>
         private sealed class Visit {
             internal readonly Node node;
             internal readonly bool forceCall;
             internal readonly bool wrap;
-            internal readonly Node extra;
-            internal Visit(Node node, bool forceCall, bool wrap, Node extra) {
+            internal readonly Node exponent;
+            internal Visit(Node node, bool forceCall, bool wrap, Node exponent) {
                 this.node = node;
                 this.forceCall = forceCall;
                 this.wrap = wrap;
-                this.extra = extra;
+                this.exponent = exponent;
             }
         }
 
@@ -267,7 +267,7 @@ namespace org.mariuszgromada.math.mxparser {
                 if (wrap) {
                     parts.Add("\\left(");
                 }
-                write(n, v.forceCall && !wrap, v.extra, parts);
+                write(n, v.forceCall && !wrap, v.exponent, parts);
                 if (wrap) {
                     parts.Add("\\right)");
                 }
@@ -284,7 +284,7 @@ namespace org.mariuszgromada.math.mxparser {
                 return end > 0 && (output[end - 1] == '+' || output[end - 1] == '-' || end >= 5 && output.ToString(end - 5, 5).Equals("\\cdot"));
             }
 
-            private void write(Node n, bool force, Node extra, List<object> parts) {
+            private void write(Node n, bool force, Node exponent, List<object> parts) {
                 switch (n.form) {
                     case Form.ATOM:
                         parts.Add(atomText(n));
@@ -302,7 +302,7 @@ namespace org.mariuszgromada.math.mxparser {
                         writeBinary(n, force, parts);
                         break;
                     default:
-                        writeCall(n, force, extra, parts);
+                        writeCall(n, force, exponent, parts);
                         break;
                 }
             }
@@ -414,7 +414,7 @@ namespace org.mariuszgromada.math.mxparser {
             /// Dispatches on the rule's style; a call whose style has no reader, or whose
             /// arguments do not fit its layout, is written as \operatorname{name}\left(…\right).
             /// </summary>
-            private void writeCall(Node n, bool force, Node extra, List<object> parts) {
+            private void writeCall(Node n, bool force, Node exponent, List<object> parts) {
                 Rule r = rule(n.token);
                 if (r == null) {
                     // User functions, recursive arguments and unknown names: name() leaves a single
@@ -429,7 +429,7 @@ namespace org.mariuszgromada.math.mxparser {
                 switch (r.style) {
                     case Style.DIRECT_FUNCTION:
                     case Style.NAMED_FUNCTION:
-                        written = writeHead(n, r, force, extra, parts);
+                        written = writeHead(n, r, force, exponent, parts);
                         break;
                     case Style.TEMPLATE:
                         written = writeTemplate(n, r, parts);
@@ -553,7 +553,7 @@ namespace org.mariuszgromada.math.mxparser {
             /// braced group keeps it a head). log(b, x) is \log_{b}, except for the bases 2 and 10,
             /// which would read back as log2 and log10.
             /// </summary>
-            private bool writeHead(Node n, Rule r, bool force, Node extra, List<object> parts) {
+            private bool writeHead(Node n, Rule r, bool force, Node exponent, List<object> parts) {
                 IList<Node> arguments = n.children;
                 int type = n.token.tokenTypeId;
                 if (arguments.Count == 0 || type == Function1Arg.TYPE_ID && arguments.Count != 1 || type == Function2Arg.TYPE_ID && arguments.Count != 2) {
@@ -572,9 +572,9 @@ namespace org.mariuszgromada.math.mxparser {
                 else {
                     parts.Add(r.text);
                 }
-                if (extra != null) {
+                if (exponent != null) {
                     parts.Add("^{");
-                    parts.Add(visit(extra));
+                    parts.Add(visit(exponent));
                     parts.Add("}");
                 }
                 if (r.compact && arguments.Count == 1 && !force && bareArgument(arguments[0])) {

@@ -221,7 +221,7 @@ namespace org.mariuszgromada.math.mxparser {
             return n.token.tokenTypeId != BinaryRelation.TYPE_ID ? LOGICAL : RELATION;
         }
         private static Visit visit(Node node) {
-            // A plain visit with both flags off and no extra value.
+            // A plain visit with both flags off and no exponent.
             return new Visit(node, false, false, null);
         }
         private static Visit grouped(Node node, bool wrap, bool forceCall) {
