@@ -7,8 +7,6 @@
  * Spellings records names declared by the caller or by the formula, so they can override built-in
  * keywords. Size, node-count and depth limits raise Failure with RESOURCE_LIMIT.
  */
-#nullable disable
-
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -457,9 +455,7 @@ internal sealed partial class LaTeXUtils
                 argument.addDefinitions(nonNull(definitions, new HashSet<string>()));
                 result = argument;
             }
-            // The cast goes through object because C# cannot convert a PrimitiveElement to T
-            // directly.
-            return (T)(object)result;
+            return (T)result;
         }
         private static Parser input(string latex, PrimitiveElement[] definitions)
         {
@@ -626,7 +622,7 @@ internal sealed partial class LaTeXUtils
                 {
                     // The text-piece count and the output length are capped, and the length test
                     // is written as a subtraction so it cannot overflow.
-                    if (++emitted > MAX_NODES ||
+                    if (++emitted > MAX_BODY_TOKENS ||
                         current.text.Length > MAX_BODY - result.Length)
                         throw new Failure(Error.RESOURCE_LIMIT, root.start, root.end);
                     result.Append(current.text);
@@ -647,7 +643,7 @@ internal sealed partial class LaTeXUtils
                 int depth = current.depth + (grouped ? 1 : 0) + (call ? 1 : 0);
                 if (depth > MAX_BODY_DEPTH)
                     throw new Failure(Error.RESOURCE_LIMIT, node.start, node.end);
-                if (grouped) emitText(work, ")");
+                if (grouped) emitText(work, RP);
                 switch (node.kind)
                 {
                     case Kind.CALL:
@@ -656,7 +652,7 @@ internal sealed partial class LaTeXUtils
                         // between them, "(", then the name, so the output reads name(arg1,arg2).
                         // User calls keep their text unchanged, while built-in names go through
                         // spellings.
-                        emitText(work, ")");
+                        emitText(work, RP);
                         for (int i = node.children.Length - 1; i >= 0; i--)
                         {
                             work.Push(new Piece(node.children[i], null, false, depth));

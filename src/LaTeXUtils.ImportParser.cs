@@ -9,7 +9,6 @@
  * declaration a definition with its header. Also holds Op, Piece, EMPTY and Spellings.resolve,
  * which maps a built-in name onto a spelling the current token configuration still accepts.
  */
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
